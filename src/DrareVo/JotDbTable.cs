@@ -1,0 +1,14 @@
+using System;
+
+namespace DrareVo
+{
+    internal class JotDbTable : JotDb
+    {
+        public JotDbTable()
+            : base()
+        {
+            DbDirectory = string.Format("{0}\\DrareVo\\", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+            DbFileName = "Prawn.1.accdb";
+        }
+    }
+}
