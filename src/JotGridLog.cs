@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using JotEventArgs;
 
 namespace DrareVo {
     public class JotGridLog : JotGrid

@@ -10,6 +10,7 @@ namespace DrareVo
     using System.Speech.Synthesis;
     using System.Threading;
     using System.Windows.Forms;
+    using JotEventArgs;
 
     public partial class FormMain : Form
     {
@@ -440,23 +441,9 @@ namespace DrareVo
             return result;
         }
 
-        private delegate void SetControlCallBackCursorDefault();
-
-        private delegate void SetControlCallBackCursorWait();
-
-        private delegate void SetControlCallbackButtonEnable(bool aValue);
-
         private delegate void SetControlCallbackDataGridSatellite(string aField, string aValue);
 
-        private delegate void SetControlCallbackStripComboBoxFishingYear();
-
-        private delegate void SetControlCallbackStripComboBoxFishingYearAssign(string aYear);
-
-        private delegate void SetControlCallbackTabPageCatch();
-
         private delegate void SetControlCallbackTagPageNotice();
-
-        private delegate void SetControlCallbackText(string aMessage);
 
         #endregion
     }

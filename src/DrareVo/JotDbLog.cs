@@ -14,7 +14,7 @@ namespace DrareVo
         public JotDbLog(string aTable)
         {
             Table = aTable;
-            DbDirectory = string.Format(@"{0}\JotPrawnTrap\", Environment.GetFolderPath(
+            DbDirectory = string.Format(@"{0}\DrareVo\", Environment.GetFolderPath(
                 Environment.SpecialFolder.ApplicationData));
             DbFileName = DB_LOG_FILE;
         }

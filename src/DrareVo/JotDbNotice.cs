@@ -17,7 +17,7 @@ namespace DrareVo
         public const FieldType TYPE_NOTICE = FieldType.String;
         public JotDbNotice()
         {
-            DbDirectory = string.Format(@"{0}\JotPrawnTrap\", Environment.GetFolderPath(
+            DbDirectory = string.Format(@"{0}\DrareVo\", Environment.GetFolderPath(
             Environment.SpecialFolder.ApplicationData));
             DbFileName = "Prawn.1.accdb";
         }

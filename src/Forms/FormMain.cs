@@ -9,13 +9,11 @@ using System.Speech.Synthesis;
 using System.IO.Ports;
 using System.Configuration.Install;
 using System.Data.OleDb;
-using WelletoProtocol;
-using WelletoItrac;
-using WelletoCorrection;
 using Microsoft.Reporting.WinForms;
 using ADOX;
 using Ionic.Zlib;
 using FTD2XX_NET;
+using JotEventArgs;
 
 namespace DrareVo
 {
@@ -754,7 +752,7 @@ public partial class FormMain : Form
   private void tabPageNotice_ComboBoxDate_SelectedIndexChanged (object sender, EventArgs e) {
     if (!tabPageNotice_comboBoxDate.Text.Contains ("System.Data.DataRowView")) {
       tabPgaeNotice_textNotice.DetectUrls  = false;
-      tabPgaeNotice_textNotice.Text        = welletoDbNotice.GetNotice ((int) tabPageNotice_comboBoxDate.SelectedValue);
+      tabPgaeNotice_textNotice.Text        = jotDbNotice.GetNotice ((int) tabPageNotice_comboBoxDate.SelectedValue);
     }
   }
 
@@ -770,14 +768,14 @@ public partial class FormMain : Form
   private void tabPageNotice_Display () {
     FormMain_CursorWaitCallBack ();
     tabPageNotice_labelDisclaimer.MaximumSize = new Size (680, 0);
-    tabPageNotice_labelDisclaimer.Text        = welletoDbNotice.GetDisclaimer ();
-    tabPageNotice_comboBoxDate.DataSource     = welletoDbNotice.GetDates ();
+    tabPageNotice_labelDisclaimer.Text        = jotDbNotice.GetDisclaimer ();
+    tabPageNotice_comboBoxDate.DataSource     = jotDbNotice.GetDates ();
     tabPageNotice_comboBoxDate.DisplayMember  = "notice_date";
     tabPageNotice_comboBoxDate.ValueMember    = "notice_id";
     if (tabPageNotice_comboBoxDate.Items.Count > 0) {
       tabPageNotice_comboBoxDate.SelectedIndex  = 0;
       tabPgaeNotice_textNotice.DetectUrls       = false;
-      tabPgaeNotice_textNotice.Text             = welletoDbNotice.GetNotice ((int) tabPageNotice_comboBoxDate.SelectedValue);
+      tabPgaeNotice_textNotice.Text             = jotDbNotice.GetNotice ((int) tabPageNotice_comboBoxDate.SelectedValue);
     } else {
       tabPgaeNotice_textNotice.Text             = "";
     }
@@ -801,7 +799,7 @@ public partial class FormMain : Form
     if (tabPageNotice_comboBoxDate.SelectedIndex > -1) {
       if (isConfirm (string.Format (COMFIRM_DELETE_NOTICE, tabPageNotice_comboBoxDate.Text))) {
         FormMain_CursorWaitCallBack ();
-        welletoDbNotice.DeleteNoticeId ((int) tabPageNotice_comboBoxDate.SelectedValue);
+        jotDbNotice.DeleteNoticeId ((int) tabPageNotice_comboBoxDate.SelectedValue);
         tabPageNotice_DisplayCallBack ();
         menuStatus_SetTextCallback (MSG_NOTICE_REMOVE);
         FormMain_CursorDefaultCallBack ();
@@ -811,15 +809,15 @@ public partial class FormMain : Form
     }
   }
 
-  private void tabPageSatellite_ButtonConnectClick (WelletoGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
+  private void tabPageSatellite_ButtonConnectClick (JotGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
     FormMain_CursorWaitCallBack ();
     menuStatus_SetTextCallback (MSG_SATELLITE_STATUS_GET);
     tabPageSatellite_DisplayCallBack (SATELLITE_STATUS_POWER, "");
     tabPageSatellite_DisplayCallBack (SATELLITE_STATUS_GPS, "");
     tabPageSatellite_DisplayCallBack (SATELLITE_STATUS, "");
     if (iTrac != null) {
-      iTrac.LedStatusReceived -= new WelletoItrac.LedStatusReceivedEventHandler (iTrac_LedStatusReceived);
-      iTrac.LedStatusReceived += new WelletoItrac.LedStatusReceivedEventHandler (iTrac_LedStatusReceived);
+      iTrac.LedStatusReceived -= new JotItrac.LedStatusReceivedEventHandler (iTrac_LedStatusReceived);
+      iTrac.LedStatusReceived += new JotItrac.LedStatusReceivedEventHandler (iTrac_LedStatusReceived);
       iTrac.RequestLedStatus ();
     }
     tabPageCatch_DisplayCallBack ();
@@ -829,7 +827,7 @@ public partial class FormMain : Form
     setHaulSwitch.SetLedOn ();
   }
 
-  private void tabPageSatellite_ButtonGpsClick (WelletoGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
+  private void tabPageSatellite_ButtonGpsClick (JotGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
     FormMain_CursorWaitCallBack ();
     menuStatus_SetTextCallback (MSG_SATELLITE_GPS_GET);
     tabPageSatellite_DisplayCallBack (SATELLITE_GPS_DATE, "");
@@ -839,13 +837,13 @@ public partial class FormMain : Form
     tabPageSatellite_DisplayCallBack (SATELLITE_GPS_SUB_AREA, "");
     tabPageSatellite_DisplayCallBack (SATELLITE_GPS_GEOFENCE, "");
     if (iTrac != null) {
-      iTrac.GpsReceived -= new WelletoItrac.GpsReceivedEventHandler (iTrac_GpsReceivedStatus);
-      iTrac.GpsReceived += new WelletoItrac.GpsReceivedEventHandler (iTrac_GpsReceivedStatus);
+      iTrac.GpsReceived -= new JotItrac.GpsReceivedEventHandler (iTrac_GpsReceivedStatus);
+      iTrac.GpsReceived += new JotItrac.GpsReceivedEventHandler (iTrac_GpsReceivedStatus);
       iTrac.RequestGps ();
     }
   }
 
-  private void tabPageSatellite_ButtonSendSampleClick (WelletoGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
+  private void tabPageSatellite_ButtonSendSampleClick (JotGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
     FormMain_CursorWaitCallBack ();
     menuStatus_SetTextCallback ("");
     tabPageSatellite_DisplayCallBack (SATELLITE_SAMPLE_DATE, "");
@@ -858,8 +856,8 @@ public partial class FormMain : Form
         tabPageSatellite_DisplayCallBack (SATELLITE_SAMPLE_AUTHORIZATION, "");
         menuStatus_SetTextCallback (MSG_SATELLITE_GPS_GET);
         if (iTrac != null) {
-          iTrac.GpsReceived -= new WelletoItrac.GpsReceivedEventHandler (iTrac_GpsReceivedSample);
-          iTrac.GpsReceived += new WelletoItrac.GpsReceivedEventHandler (iTrac_GpsReceivedSample);
+          iTrac.GpsReceived -= new JotItrac.GpsReceivedEventHandler (iTrac_GpsReceivedSample);
+          iTrac.GpsReceived += new JotItrac.GpsReceivedEventHandler (iTrac_GpsReceivedSample);
           iTrac.RequestGps ();
         }
       } else {
@@ -872,7 +870,7 @@ public partial class FormMain : Form
     }
   }
 
-  private void tabPageSatellite_ButtonFirmwareVersionClick (WelletoGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
+  private void tabPageSatellite_ButtonFirmwareVersionClick (JotGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
     FormMain_CursorWaitCallBack ();
     menuStatus_SetTextCallback (MSG_SATELLITE_FIRMWARE_VERSION);
     tabPageSatellite_DisplayCallBack (SATELLITE_VERSION_INTERNAL, "");
@@ -880,8 +878,8 @@ public partial class FormMain : Form
     tabPageSatellite_DisplayCallBack (SATELLITE_VERSION_MINOR, "");
     tabPageSatellite_DisplayCallBack (SATELLITE_VERSION_MODEL, "");
     if (iTrac != null) {
-      iTrac.ParameterFirmwareReceived -= new WelletoItrac.ParameterFirmwareReceivedEventHandler (iTrac_ParameterFirmwareReceived);
-      iTrac.ParameterFirmwareReceived += new WelletoItrac.ParameterFirmwareReceivedEventHandler (iTrac_ParameterFirmwareReceived);
+      iTrac.ParameterFirmwareReceived -= new JotItrac.ParameterFirmwareReceivedEventHandler (iTrac_ParameterFirmwareReceived);
+      iTrac.ParameterFirmwareReceived += new JotItrac.ParameterFirmwareReceivedEventHandler (iTrac_ParameterFirmwareReceived);
       iTrac.RequestParameterFirmware ();
     }
   }
@@ -901,8 +899,8 @@ public partial class FormMain : Form
 
   private void tabPageSatellite_Enter (object sender, EventArgs e) {
     FormMain_CursorWaitCallBack ();
-    gridSatellite.SetTimeZoneId     (welletoDbLogDefault.Get ("default_time_zone"))
-                 .SetLatLongFormat  (welletoDbLogDefault.Get ("default_lat_long_format"))
+    gridSatellite.SetTimeZoneId     (jotDbLogDefault.Get ("default_time_zone"))
+                 .SetLatLongFormat  (jotDbLogDefault.Get ("default_lat_long_format"))
                  .Display           ();
     FormMain_CursorDefaultCallBack ();
   }
@@ -926,12 +924,12 @@ public partial class FormMain : Form
     this.Text  = aMessage;
   }
 
-  private void gridLog_CmdMessage (WelletoGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
+  private void gridLog_CmdMessage (JotGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
     menuStatus_SetTextCallback (aCmdEventArgs.message);
   }
 
-  private void gridHaul_CmdAssignSet (WelletoGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
-    string message = welletoDbLogHaul.AssignSetString (aCmdEventArgs.assignSet.setId, aCmdEventArgs.assignSet.haulId, ref welletoDbLogSet, ref welletoDbLogDefault);
+  private void gridHaul_CmdAssignSet (JotGridLog.Command aCmd, CmdEventArgs aCmdEventArgs) {
+    string message = jotDbLogHaul.AssignSetString (aCmdEventArgs.assignSet.setId, aCmdEventArgs.assignSet.haulId, ref jotDbLogSet, ref jotDbLogDefault);
     menuStatus_SetTextCallback (message);
     tabPageCatch_DisplayCallBack ();
   }

@@ -4,7 +4,7 @@ namespace DrareVo
     using System.Data;
     using System;
     using Microsoft.Reporting.WinForms;
-    using JotItrac;
+    using static DrareVo.JotItrac;
 
     public class JotDbLogHaul : JotDbLog
     {
