@@ -432,7 +432,7 @@ namespace DrareVo
         {
             bool result = false;
 
-            using (JotFormConfirm jotFormConfirm = new JotFormConfirm())
+            using (JotFormConfirm jotFormConfirm = menuFileSpeech.Text == "Speech Turn Off" ? new JotFormConfirmSpeech() : new JotFormConfirm())
             {
                 jotFormConfirm.GetConfirmation(aMessage);
                 result = jotFormConfirm.IsConfirm;
