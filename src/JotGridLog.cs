@@ -405,7 +405,7 @@ namespace DrareVo {
                 {
                     if (Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText.Length == 0)
                     {
-                        string strValue = Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null ? Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString() : "";
+                        string strValue = EditingControl is ComboBox ? (((ComboBox)EditingControl).SelectedValue ?? EditingControl.Text).ToString() : EditingControl.Text; // the edit itself: Mono raises CellValidated before committing it
                         string strPropertyName = GridPrefixRemove(Columns[e.ColumnIndex].Name, GRID_LOG);
 
                         try

@@ -403,7 +403,7 @@ namespace DrareVo
                             try
                             {
                                 menuStatus_SetTextCallback(MSG_BACKUP_DB_COPYING);
-                                File.Copy(backFileName, string.Format("{0}\\{1}", folderBrowserDialog.SelectedPath, "Prawn.1.accdb"), true);
+                                File.Copy(backFileName, Path.Combine(folderBrowserDialog.SelectedPath, "Prawn.1.accdb"), true);
                                 menuStatus_SetTextCallback(MSG_BACKUP_DONE);
                             }
                             catch (Exception ex)
