@@ -8,32 +8,11 @@ using DrareVo;
 using JotEventArgs;
 using Mono.Data.Sqlite;
 using Xunit;
+using static TestForm;
 
 // The log database jobs (issue 3) through FormMain and the JotDb classes, each on a fresh database.
 public class DbTests
 {
-    private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-    private static T Get<T>(object aTarget, string aField)
-    {
-        return (T)aTarget.GetType().GetField(aField, ANY).GetValue(aTarget);
-    }
-
-    // The main window as the program shows it (Load runs FormMain_Load).
-    private static FormMain Show()
-    {
-        FormMain form = new FormMain();
-        form.Show();
-        Application.DoEvents();
-        return form;
-    }
-
-    private static void Close(FormMain aForm)
-    {
-        Get<System.Timers.Timer>(aForm, "clock").Stop(); // not one of the form's components
-        aForm.Close(); // FormClosing closes the iTrac port
-    }
-
     // A GPS position as the iTrac unit reports it.
     private static JotItrac.PacketReceivedGpsPosition Gps(int aDay, int aHour, int aMinute, double aLatitude = 49.6, double aLongitude = -123.2, int aYear = 2024)
     {
@@ -41,7 +20,7 @@ public class DbTests
         object[] values = { BitConverter.GetBytes(aYear), (byte)5, (byte)aDay, (byte)aHour, (byte)aMinute,
             BitConverter.GetBytes((int)Math.Round(aLatitude * 1e7)), BitConverter.GetBytes((int)Math.Round(aLongitude * 1e7)) };
         string[] fields = { "year", "month", "day", "hour", "minute", "latitude", "longitude" };
-        for (int i = 0; i < fields.Length; i++) gps.GetType().GetField(fields[i], ANY).SetValue(gps, values[i]);
+        for (int i = 0; i < fields.Length; i++) gps.GetType().GetField(fields[i], BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(gps, values[i]);
         return gps;
     }
 
@@ -89,7 +68,7 @@ public class DbTests
         JotDbLogDefault jotDbLogDefault = Get<JotDbLogDefault>(form, "jotDbLogDefault");
         jotDbLogDefault.Update("default_time_zone", "America/Toronto");
         jotDbLogDefault.Update("default_lat_long_format", JotLatLongFormat.FORMAT_DEC_DEG);
-        form.GetType().GetMethod("tabPageDefault_CmdTimeZone", ANY).Invoke(form, new object[] { JotGridLog.Command.TimeZone, null });
+        Call(form, "tabPageDefault_CmdTimeZone", JotGridLog.Command.TimeZone, null);
         Assert.Equal("May  02   11:10", Shown(form, "grid_02_haul_date"));
         Assert.Equal("49.6000000°", Shown(form, "grid_02_haul_latitude"));
         Close(form);
@@ -153,8 +132,8 @@ public class DbTests
         string haulId = jotDbLogHaul.Get("").Rows[0]["haul_id"].ToString();
 
         // the drop of a Set row on a Haul row
-        form.GetType().GetMethod("gridHaul_CmdAssignSet", ANY).Invoke(form, new object[] { JotGridLog.Command.AssignSet, new CmdEventArgs(new AssignSet(setId, haulId)) });
-        Assert.Equal("Set string 1, May-01-2024 07:00 assigned to haul string 1, May-02-2024 08:10", Get<ToolStripLabel>(form, "menuStatus").Text);
+        Call(form, "gridHaul_CmdAssignSet", JotGridLog.Command.AssignSet, new CmdEventArgs(new AssignSet(setId, haulId)));
+        Assert.Equal("Set string 1, May-01-2024 07:00 assigned to haul string 1, May-02-2024 08:10", Status(form));
         DataRow haul = jotDbLogHaul.Get("").Rows[0];
         Assert.Equal(new object[] { int.Parse(setId), 1, new DateTime(2024, 5, 1, 14, 0, 0), "49.6000000", 25 }, new[] { "set_id", "set_string", "set_date", "set_latitude", "soak_time" }.Select(f => haul["haul_" + f]));
         Assert.True((bool)jotDbLogSet.Get("").Rows[0]["set_assigned"]);

@@ -3,11 +3,10 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using DrareVo;
 using Xunit;
-using Timer = System.Windows.Forms.Timer;
+using static TestForm;
 
 // Issue 5: the dialogs, answered the way a user would while FormMain's own handlers wait on them.
 public class DialogTests : IDisposable
@@ -21,13 +20,12 @@ public class DialogTests : IDisposable
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "firmware"), "7 1 2 3");
         Environment.SetEnvironmentVariable("ITRAC_DIR", dir);
-        form = new FormMain();
-        form.Show();
+        form = TestForm.Show();
     }
 
     public void Dispose()
     {
-        form.Close();
+        TestForm.Close(form);  // TestSendsOnlyAfterUserChoseSend waits for Idle; Add String's Send leaves the port open
         Environment.SetEnvironmentVariable("ITRAC_DIR", null);
     }
 
@@ -38,7 +36,7 @@ public class DialogTests : IDisposable
         Assert.False(Confirm(d => Key(d, Keys.N)));
         Assert.True(Confirm(d => Get<Button>(d, "buttonYes").PerformClick()));
         Answer<JotFormConfirm>(d => Get<Button>(d, "buttonNo").PerformClick());
-        Call("buttonSetString_Click", null, EventArgs.Empty);
+        Call(form, "buttonSetString_Click", null, EventArgs.Empty);
         Assert.Equal(FormMain.StringType.None, Get<FormMain.StringType>(form, "stringGpsRetrieve"));
     }
 
@@ -52,8 +50,8 @@ public class DialogTests : IDisposable
         DataRow set = Get<JotDbLogSet>(form, "jotDbLogSet").Get("").Rows.Cast<DataRow>().Single();
         Assert.Equal(new object[] { "Entered", 1, "49.4500000", "-123.3000000" }, new[] { haul["haul_record_type"], haul["haul_string"], haul["haul_latitude"], haul["haul_longitude"] });
         Assert.Equal(new object[] { "Entered", 1 }, new[] { set["set_record_type"], set["set_string"] });
-        Pump(() => Sent().Length == 2);
-        foreach (string body in new[] { "\nh,", "\nx," }) { Assert.Single(Sent(), m => m.Contains("Set Haul") && m.Contains(body)); }
+        Pump(() => Sent(dir).Length == 2);
+        foreach (string body in new[] { "\nh,", "\nx," }) { Assert.Single(Sent(dir), m => m.Contains("Set Haul") && m.Contains(body)); }
     }
 
     [Fact]
@@ -92,11 +90,11 @@ public class DialogTests : IDisposable
         Answer<JotFormExport>(d =>
         {
             Get<TextBox>(d, "textBoxFolder").Text = dir;
-            typeof(JotFormExport).GetMethod("buttonExport_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { null, EventArgs.Empty });
+            Call(d, "buttonExport_Click", null, EventArgs.Empty);
             message = Get<Label>(d, "labelMessage").Text;
             d.Close();
         });
-        Call("menuFileExport_Click", null, EventArgs.Empty);
+        Call(form, "menuFileExport_Click", null, EventArgs.Empty);
         Assert.True(File.Exists(Path.Combine(dir, "2024PrawnLog.mdb")), message);
         Assert.Contains(Path.Combine(dir, "2024PrawnLog.mdb"), message);
     }
@@ -105,12 +103,12 @@ public class DialogTests : IDisposable
     public void TestSendsOnlyAfterUserChoseSend()
     {
         Answer<JotFormTest>(d => Get<Button>(d, "buttonCancel").PerformClick());
-        Call("menuFileTest_Click", null, EventArgs.Empty);
+        Call(form, "menuFileTest_Click", null, EventArgs.Empty);
         Answer<JotFormTest>(d => Get<Button>(d, "buttonSend").PerformClick());
-        Call("menuFileTest_Click", null, EventArgs.Empty);
-        Pump(() => Sent().Length > 0);
+        Call(form, "menuFileTest_Click", null, EventArgs.Empty);
+        Pump(() => Idle(form) && Sent(dir).Length > 0);  // the outbox read once the unit is done writing
         Pump(() => false, 40);
-        Assert.Contains("7-1.2.3", Assert.Single(Sent()));
+        Assert.Contains("7-1.2.3", Assert.Single(Sent(dir)));
     }
 
     [Fact]
@@ -118,7 +116,7 @@ public class DialogTests : IDisposable
     {
         string text = null;
         Answer<JotFormAboutBox>(d => { text = Get<Label>(d, "labelProductName").Text + " " + Get<Label>(d, "labelVersion").Text; d.Close(); });
-        Call("menuFileAbout_Click", null, EventArgs.Empty);
+        Call(form, "menuFileAbout_Click", null, EventArgs.Empty);
         Assert.Equal("DrareVo Version " + typeof(FormMain).Assembly.GetName().Version, text);
     }
 
@@ -131,11 +129,11 @@ public class DialogTests : IDisposable
         bool late = false;
         using (Answer<Form>(d => { late = true; d.Close(); }, 10000))  // only if JotTimerCloseForm failed
         {
-            Call("menuFileBackup_Click", null, EventArgs.Empty);
+            Call(form, "menuFileBackup_Click", null, EventArgs.Empty);
         }
         interval.SetValue(null, wait);
         Assert.False(late);
-        Assert.Equal("", Get<ToolStripLabel>(form, "menuStatus").Text);
+        Assert.Equal("", Status(form));
     }
 
     // Opens File > Add String, enters the position and clicks aButton (null: closes the dialog).
@@ -151,31 +149,13 @@ public class DialogTests : IDisposable
             aAfter?.Invoke(d);
             d.Close();
         });
-        Call("menuFileAddString_Click", null, EventArgs.Empty);
+        Call(form, "menuFileAddString_Click", null, EventArgs.Empty);
     }
 
     private bool Confirm(Action<JotFormConfirm> aAnswer)
     {
         Answer(aAnswer);
-        return (bool)Call("isConfirm", "Send?");
-    }
-
-    // Acts on the next dialog of type T once it shows (after aDelay ms); closes it if still open 5 s later.
-    private Timer Answer<T>(Action<T> aAnswer, int aDelay = 300) where T : Form
-    {
-        Timer timer = new Timer { Interval = aDelay };
-        timer.Tick += (s, e) =>
-        {
-            T dialog = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f.Modal);
-            if (dialog == null) { return; }
-            timer.Dispose();
-            aAnswer(dialog);
-            Timer late = new Timer { Interval = 5000 };  // a failed answer fails the test, not hangs it
-            late.Tick += (s2, e2) => { late.Dispose(); if (dialog.Visible) { dialog.Close(); } };
-            late.Start();
-        };
-        timer.Start();
-        return timer;
+        return (bool)Call(form, "isConfirm", "Send?");
     }
 
     // A key pressed in the dialog's focused control (WM_KEYDOWN).
@@ -184,31 +164,5 @@ public class DialogTests : IDisposable
         Control control = aDialog.ActiveControl ?? aDialog;
         typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(control, new object[] { Message.Create(control.Handle, 0x100, (IntPtr)aKey, IntPtr.Zero) });
-    }
-
-    private string[] Sent()
-    {
-        string outbox = Path.Combine(dir, "outbox");
-        return Directory.Exists(outbox) ? Directory.GetFiles(outbox).Select(File.ReadAllText).ToArray() : new string[0];
-    }
-
-    private object Call(string aName, params object[] aArgs)
-    {
-        return typeof(FormMain).GetMethod(aName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, aArgs);
-    }
-
-    private static T Get<T>(object aObject, string aField)
-    {
-        for (Type type = aObject.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo field = type.GetField(aField, BindingFlags.NonPublic | BindingFlags.Instance);
-            if (field != null) { return (T)field.GetValue(aObject); }
-        }
-        throw new MissingFieldException(aField);
-    }
-
-    private static void Pump(Func<bool> aDone, int aTimes = 400)
-    {
-        for (int i = 0; i < aTimes && !aDone(); i++) { Application.DoEvents(); Thread.Sleep(50); }
     }
 }

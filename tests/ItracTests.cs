@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using DrareVo;
 using Xunit;
-using Timer = System.Windows.Forms.Timer;
+using static TestForm;
 
 // Issue 4: the satellite jobs through FormMain, JotItrac, JotFtdi and the JotDb classes against the simulated iTrac
 // unit (stubs/FTD2XX_NET.cs, ITRAC_DIR), then JotItrac's packet rules. File > Test and File > Add String: DialogTests.
@@ -25,13 +23,13 @@ public class ItracTests : IDisposable
         File.WriteAllText(Path.Combine(dir, "gps"), "49.45 -123.3 8");
         File.WriteAllText(Path.Combine(dir, "firmware"), "4 1 2 3");
         Environment.SetEnvironmentVariable("ITRAC_DIR", dir);
-        form = new FormMain();
-        form.Show();
+        form = TestForm.Show();
     }
 
     public void Dispose()
     {
-        form.Close();
+        Pump(() => Idle(form));  // the tests wait for it; this only when one failed
+        TestForm.Close(form);
         Environment.SetEnvironmentVariable("ITRAC_DIR", null);
     }
 
@@ -40,15 +38,15 @@ public class ItracTests : IDisposable
     [InlineData(Keys.F8, "Haul", "H")]
     public void StringKeyLogsGpsPositionAndSendsIt(Keys aKey, string aType, string aWaypoint)
     {
-        Press(aKey, () => Status().Contains("Added"));
+        Press(aKey, () => Status(form).Contains("Added"));
         string year = DateTime.UtcNow.Year.ToString();
-        Assert.EndsWith(string.Format("Added {0} string 1", aType), Status());
+        Assert.EndsWith(string.Format("Added {0} string 1", aType), Status(form));
         DataRow row = Rows(aType).Single();
         string prefix = aType.ToLower() + "_";
         Assert.Equal(new object[] { "Satellite", 1, "49.4500000", "-123.3000000", new JotDbMgntArea().GetSubArea(49.45, -123.3), int.Parse(year) },
             new[] { "record_type", "string", "latitude", "longitude", "sub_area", "fishing_year" }.Select(f => row[prefix + f]));
         if (aType == "Haul") { Assert.Equal("LB", row["haul_wgt_unit_catch"]); }
-        string sent = Assert.Single(Sent());
+        string sent = Assert.Single(Sent(dir));
         Assert.StartsWith(TO + "SUBJECT:Set Haul\r\n", sent);
         Assert.Matches(string.Format("\r\nDATE:[^\r]+\r\n{0},[A-Z][a-z]{{2}}-[0-9-]+ [0-9:]+ [AP]M,49.4500000,-123.3000000,0.00,0.00$", aWaypoint), sent);
         Assert.Equal(year, Get<ToolStripComboBox>(form, "menuComboBoxFishingYear").Text);
@@ -59,25 +57,25 @@ public class ItracTests : IDisposable
     {
         Environment.SetEnvironmentVariable("ITRAC_DIR", null);
         Press(Keys.F5, () => true);
-        Assert.Equal(JotItrac.ERROR_NO_CONNECTION, Status());
+        Assert.Equal(JotItrac.ERROR_NO_CONNECTION, Status(form));
         Environment.SetEnvironmentVariable("ITRAC_DIR", dir);
         File.Delete(Path.Combine(dir, "gps"));
-        Press(Keys.F8, () => Status() == Const("MSG_SATELLITE_GPS_FAILED"));
-        Assert.Equal(Const("MSG_SATELLITE_GPS_FAILED"), Status());
+        Press(Keys.F8, () => Status(form) == Const("MSG_SATELLITE_GPS_FAILED"));
+        Assert.Equal(Const("MSG_SATELLITE_GPS_FAILED"), Status(form));
         Assert.Empty(Rows("Haul"));
-        Assert.Empty(Sent());
+        Assert.Empty(Sent(dir));
     }
 
     [Fact]
     public void SatellitePageShowsStatusGpsAndVersion()
     {
-        Call("tabPageSatellite_Enter", null, EventArgs.Empty);
+        Call(form, "tabPageSatellite_Enter", null, EventArgs.Empty);
         Click("tabPageSatellite_ButtonConnectClick", "MSG_SATELLITE_STATUS_UPDATED");
         Assert.Equal(new[] { "On", "OK", "OK" }, Values("status_power", "status_gps", "status_satellite"));
         Click("tabPageSatellite_ButtonGpsClick", "MSG_SATELLITE_GPS_UPDATED");
         string format = new JotDbLogDefault().GetLatLongFormat();
         string geofence = new JotGeofence().PointInPolygon(49.45, -123.3);
-        Assert.StartsWith(DateTime.UtcNow.ToString("MMM-dd-yyyy "), Value("gps_date"));
+        Assert.StartsWith(DateTime.UtcNow.ToString("MMM-dd-yyyy "), Values("gps_date")[0]);
         Assert.Equal(new[] { new JotLatLongFormat().Format("49.45", format), new JotLatLongFormat().Format("-123.3", format), "8",
             new JotDbMgntArea().GetSubArea(49.45, -123.3), geofence.Length > 0 ? geofence : "Unavailable" },
             Values("gps_latitude", "gps_longitude", "gps_satellite_count", "gps_sub_area", "gps_geofence"));
@@ -88,14 +86,14 @@ public class ItracTests : IDisposable
     [Fact]
     public void SampleNeedsTheHourMinuteCodeThenSendsPosition()
     {
-        Call("tabPageSatellite_Enter", null, EventArgs.Empty);
+        Call(form, "tabPageSatellite_Enter", null, EventArgs.Empty);
         Click("tabPageSatellite_ButtonSendSampleClick", "MSG_SATELLITE_SAMPLE_REQUIRED");
-        Call("tabPageSatellite_Display", "satellite_sample_authorization", "9999");
+        Call(form, "tabPageSatellite_Display", "satellite_sample_authorization", "9999");
         Click("tabPageSatellite_ButtonSendSampleClick", "MSG_SATELLITE_SAMPLE_INVALID");
-        Call("tabPageSatellite_Display", "satellite_sample_authorization", DateTime.Now.ToString("hhmm"));
+        Call(form, "tabPageSatellite_Display", "satellite_sample_authorization", DateTime.Now.ToString("hhmm"));
         Click("tabPageSatellite_ButtonSendSampleClick", "MSG_SATELLITE_SAMPLE_SENT");
         Assert.Equal(new[] { "", new JotDbMgntArea().GetSubArea(49.45, -123.3) }, Values("sample_authorization", "sample_sub_area"));
-        Assert.Contains("\r\nV,", Assert.Single(Sent()));
+        Assert.Contains("\r\nV,", Assert.Single(Sent(dir)));
     }
 
     [Fact]
@@ -104,13 +102,13 @@ public class ItracTests : IDisposable
         string body = Letters(1200); // 3 parts
         File.WriteAllText(Path.Combine(dir, "inbox", "1"), "FROM:prawnNotice@trapvendor.example\r\n" + TO + "SUBJECT: Notice - 2024-06-01\r\nDATE:x\r\n" + body);
         File.WriteAllText(Path.Combine(dir, "inbox", "2"), "FROM:someone@example.com\r\n" + TO + "SUBJECT:Hi\r\nDATE:x\r\nHello");
-        Call("tabPageNotice_buttonGet_Click", null, EventArgs.Empty);
-        Pump(() => Status() == Const("MSG_NOTICE_FINISH") && Closed());
-        Assert.Equal(Const("MSG_NOTICE_FINISH"), Status());
+        Call(form, "tabPageNotice_buttonGet_Click", null, EventArgs.Empty);
+        Pump(() => Status(form) == Const("MSG_NOTICE_FINISH") && Idle(form));
+        Assert.Equal(Const("MSG_NOTICE_FINISH"), Status(form));
         Assert.Empty(Directory.GetFiles(Path.Combine(dir, "inbox")));
         Assert.Equal(body, Get<RichTextBox>(form, "tabPgaeNotice_textNotice").Text);
-        Assert.EndsWith("SUBJECT: Notice - 2024-06-01\r\n", Assert.Single(Sent()).Split(new[] { "DATE:" }, 0)[0]);
-        Assert.EndsWith("\r\nAck", Sent()[0]);
+        Assert.EndsWith("SUBJECT: Notice - 2024-06-01\r\n", Assert.Single(Sent(dir)).Split(new[] { "DATE:" }, 0)[0]);
+        Assert.EndsWith("\r\nAck", Sent(dir)[0]);
     }
 
     [Fact]
@@ -118,7 +116,7 @@ public class ItracTests : IDisposable
     {
         string body = Letters(3000); // 6 parts
         new JotItrac().Send(new List<string> { "a@b.c", "d@e.f" }, new List<string> { "g@h.i" }, "Long", body);
-        Assert.Matches("^TO:a@b.c;d@e.f\r\nCC:g@h.i\r\nSUBJECT:Long\r\nDATE:[0-9]{4}-[0-9]{2}-[0-9]{2} [0-9:]{8}\r\n" + body + "$", Assert.Single(Sent()));
+        Assert.Matches("^TO:a@b.c;d@e.f\r\nCC:g@h.i\r\nSUBJECT:Long\r\nDATE:[0-9]{4}-[0-9]{2}-[0-9]{2} [0-9:]{8}\r\n" + body + "$", Assert.Single(Sent(dir)));
     }
 
     [Fact]
@@ -154,31 +152,20 @@ public class ItracTests : IDisposable
         Assert.NotNull(answers[5].packetMsgQueued);
     }
 
-    // F5/F8 answered Yes in the confirm, then the job waited for until the port is closed and both buttons are back.
+    // F5/F8 answered Yes in the confirm, then the job waited for until Idle (port closed, both buttons back).
     private void Press(Keys aKey, Func<bool> aDone)
     {
-        Timer timer = new Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
-        {
-            JotFormConfirm confirm = Application.OpenForms.OfType<JotFormConfirm>().FirstOrDefault(f => f.Visible);
-            if (confirm != null) { timer.Dispose(); Get<Button>(confirm, "buttonYes").PerformClick(); }
-        };
-        timer.Start();
-        Call("FormMain_KeyUp", form, new KeyEventArgs(aKey));
-        Assert.True(Pump(() => aDone() && Closed() && Get<Button>(form, "buttonSetString").Enabled && Get<Button>(form, "buttonHaulString").Enabled), Status());
+        Answer<JotFormConfirm>(d => Get<Button>(d, "buttonYes").PerformClick(), 200);
+        Call(form, "FormMain_KeyUp", form, new KeyEventArgs(aKey));
+        Assert.True(Pump(() => aDone() && Idle(form)), Status(form));
     }
 
     // A Satellite page button, then its status and the unit's port closed.
     private void Click(string aHandler, string aStatus)
     {
-        Call(aHandler, null, null);
-        Pump(() => Status() == Const(aStatus) && Closed());
-        Assert.Equal(Const(aStatus), Status());
-    }
-
-    private bool Closed()
-    {
-        return !Get<JotFtdi>(Get<JotItrac>(form, "iTrac"), "jotFtdi").IsOpen();
+        Call(form, aHandler, null, null);
+        Pump(() => Status(form) == Const(aStatus) && Idle(form));
+        Assert.Equal(Const(aStatus), Status(form));
     }
 
     // Random letters: about 0.6 deflated bytes each.
@@ -190,48 +177,11 @@ public class ItracTests : IDisposable
 
     private string[] Values(params string[] aFields)
     {
-        return aFields.Select(Value).ToArray();
-    }
-
-    private string Value(string aField)
-    {
-        return Get<JotGridLogs>(form, "gridSatellite").GetValue("satellite_" + aField);
+        return aFields.Select(f => Get<JotGridLogs>(form, "gridSatellite").GetValue("satellite_" + f)).ToArray();
     }
 
     private IEnumerable<DataRow> Rows(string aType)
     {
         return (aType == "Set" ? new JotDbLogSet().Get("") : new JotDbLogHaul().Get("")).Rows.Cast<DataRow>();
-    }
-
-    private string[] Sent()
-    {
-        string outbox = Path.Combine(dir, "outbox");
-        return Directory.Exists(outbox) ? Directory.GetFiles(outbox).OrderBy(f => f).Select(File.ReadAllText).ToArray() : new string[0];
-    }
-
-    private string Status()
-    {
-        return Get<ToolStripLabel>(form, "menuStatus").Text;
-    }
-
-    private static string Const(string aName)
-    {
-        return (string)typeof(FormMain).GetField(aName, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-    }
-
-    private object Call(string aName, params object[] aArgs)
-    {
-        return typeof(FormMain).GetMethod(aName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, aArgs);
-    }
-
-    private static T Get<T>(object aObject, string aField)
-    {
-        return (T)aObject.GetType().GetField(aField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aObject);
-    }
-
-    private static bool Pump(Func<bool> aDone)
-    {
-        for (int i = 0; i < 200 && !aDone(); i++) { Application.DoEvents(); Thread.Sleep(50); }
-        return aDone();
     }
 }

@@ -5,10 +5,10 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Speech.Recognition;
-using System.Threading;
 using System.Windows.Forms;
 using DrareVo;
 using Xunit;
+using static TestForm;
 
 // Issue 6: the Set/Haul switch's LEDs and hot keys, speech, through FormMain's own calls.
 public class SwitchSpeechTests : IDisposable
@@ -25,29 +25,26 @@ public class SwitchSpeechTests : IDisposable
         Environment.SetEnvironmentVariable("ITRAC_DIR", Path.Combine(dir, "itrac"));
         Environment.SetEnvironmentVariable("SPEECH_OUT", Path.Combine(dir, "speech"));
         Environment.SetEnvironmentVariable("SPEECH_IN", Path.Combine(dir, "heard"));
-        form = new FormMain();
-        form.Show();
-        Call("FormMain_Activated", form, EventArgs.Empty);  // no window manager under Xvfb to activate it
+        form = TestForm.Show();
+        Call(form, "FormMain_Activated", form, EventArgs.Empty);  // no window manager under Xvfb to activate it
         Pump(() => Leds().LastOrDefault() == "Set on, Haul on");
     }
 
     public void Dispose()
     {
-        if (!form.IsDisposed) { form.Close(); }
-        Application.RemoveMessageFilter((IMessageFilter)Field("switchSet"));  // one FormMain per program; many here
-        Application.RemoveMessageFilter((IMessageFilter)Field("switchHaul"));
+        if (!form.IsDisposed) { Pump(() => Idle(form)); TestForm.Close(form); }  // the tests wait for Idle; this is for a failed one
         foreach (string name in new[] { "DELCOM_LEDS", "ITRAC_DIR", "SPEECH_OUT", "SPEECH_IN" }) { Environment.SetEnvironmentVariable(name, null); }
     }
 
     [Fact]
     public void LedsFlashWhileSendingThenShowFailureOrSuccess()
     {
-        Call("stringSet");  // no GPS fix: fails
-        Pump(() => Leds().Last() == "Set flash, Haul flash");
+        Call(form, "stringSet");  // no GPS fix: fails
+        Pump(() => Leds().Last() == "Set flash, Haul flash" && Idle(form));
         File.WriteAllText(Path.Combine(dir, "itrac", "gps"), "49.45 -123.30 8");
-        Call("stringHaul");
-        Pump(() => Leds().Last() == "Set on, Haul on");
-        form.Close();
+        Call(form, "stringHaul");
+        Pump(() => Leds().Last() == "Set on, Haul on" && Idle(form));
+        TestForm.Close(form);
         Assert.Equal(new[] { "Set on, Haul on", "Set flash, Haul off", "Set flash, Haul flash", "Set off, Haul flash", "Set on, Haul on", "Set off, Haul off" },
             Leds().Where((line, i) => i % 2 == 1));  // each change sets both LEDs: 2 lines
     }
@@ -63,25 +60,24 @@ public class SwitchSpeechTests : IDisposable
         XFlush(display);
         Pump(() => Control.ModifierKeys == Keys.Control);
         // ... and presses F5: the key-down as the message loop hands it to the registered filter (Mono's list)
-        Assert.Contains(Field("switchSet"), ((ArrayList)typeof(Application).GetField("message_filters", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Cast<object>());
+        Assert.Contains(Get<object>(form, "switchSet"), ((ArrayList)typeof(Application).GetField("message_filters", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Cast<object>());
         Message f5 = Message.Create(form.Handle, 0x0100, (IntPtr)Keys.F5, IntPtr.Zero);
-        Assert.True(((IMessageFilter)Field("switchSet")).PreFilterMessage(ref f5));
+        Assert.True(Get<IMessageFilter>(form, "switchSet").PreFilterMessage(ref f5));
         XTestFakeKeyEvent(display, ctrl, false, 0);
         XFlush(display);
-        JotDbLogSet sets = (JotDbLogSet)Field("jotDbLogSet");
-        Pump(() => sets.Get("").Rows.Count == 1 && Leds().Last() == "Set on, Haul on");
+        Pump(() => Leds().Last() == "Set on, Haul on" && Idle(form));  // the reader thread inserted through FormMain's jotDbLogSet
         Assert.Contains("Set flash, Haul off", Leds());
-        Assert.Equal(1, sets.Get("").Rows.Count);
+        Assert.Equal(1, new JotDbLogSet().Get("").Rows.Count);
     }
 
     [Fact]
     public void SpeechOnSpeaksEveryStatusMessageUntilTurnedOff()
     {
-        Call("menuFileSpeech_Click", null, EventArgs.Empty);
+        Call(form, "menuFileSpeech_Click", null, EventArgs.Empty);
         Assert.EndsWith("(Speech)", form.Text);
-        Call("menuStatus_SetText", "Added Set string 1");
-        Call("menuFileSpeech_Click", null, EventArgs.Empty);
-        Call("menuStatus_SetText", "Added Haul string 2");
+        Call(form, "menuStatus_SetText", "Added Set string 1");
+        Call(form, "menuFileSpeech_Click", null, EventArgs.Empty);
+        Call(form, "menuStatus_SetText", "Added Haul string 2");
         string[] said = Directory.GetFiles(Path.Combine(dir, "speech"));
         Assert.Equal(Path.Combine(dir, "speech", "1.wav"), Assert.Single(said));
         Assert.True(new FileInfo(said[0]).Length > 10000);
@@ -90,7 +86,7 @@ public class SwitchSpeechTests : IDisposable
     [Fact]
     public void SpeechOnConfirmAnswersBySaying()
     {
-        Call("menuFileSpeech_Click", null, EventArgs.Empty);
+        Call(form, "menuFileSpeech_Click", null, EventArgs.Empty);
         Assert.False(Confirm("Computer No"));
         Assert.True(Confirm("Computer Yes"));
     }
@@ -108,36 +104,22 @@ public class SwitchSpeechTests : IDisposable
         Assert.Throws<InvalidOperationException>(() => new JotSpeech(JotSpeech.GrammarType.Confirm));
     }
 
-    // Says aPhrase a second after isConfirm opens its dialog; a dialog still open after 10 s is closed (No).
+    // Says aPhrase once isConfirm's dialog shows (it listens from its start); one still open 5 s later is closed (No).
     private bool Confirm(string aPhrase)
     {
-        new Thread(() => { Thread.Sleep(1000); File.AppendAllText(Path.Combine(dir, "heard"), aPhrase + "\n"); }).Start();
-        using (System.Windows.Forms.Timer unanswered = new System.Windows.Forms.Timer { Interval = 10000 })
-        {
-            unanswered.Tick += (sender, e) => Application.OpenForms.OfType<JotFormConfirm>().ToList().ForEach(confirm => confirm.Close());
-            unanswered.Start();
-            return (bool)Call("isConfirm", "Send?");
-        }
+        Answer<JotFormConfirm>(d => File.AppendAllText(Path.Combine(dir, "heard"), aPhrase + "\n"));
+        return (bool)Call(form, "isConfirm", "Send?");
     }
 
+    // Read sharing the file: in Mono the iTrac reader thread's append fails while it is open with FileShare.Read.
     private string[] Leds()
     {
-        return File.Exists(Path.Combine(dir, "leds")) ? File.ReadAllLines(Path.Combine(dir, "leds")) : new string[0];
-    }
-
-    private object Call(string aName, params object[] aArgs)
-    {
-        return typeof(FormMain).GetMethod(aName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, aArgs);
-    }
-
-    private object Field(string aName)
-    {
-        return typeof(FormMain).GetField(aName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-    }
-
-    private static void Pump(Func<bool> aDone)
-    {
-        for (int i = 0; i < 600 && !aDone(); i++) { Application.DoEvents(); Thread.Sleep(50); }
+        string file = Path.Combine(dir, "leds");
+        if (!File.Exists(file)) { return new string[0]; }
+        using (StreamReader reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+        {
+            return reader.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        }
     }
 
     [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr aName);
