@@ -172,6 +172,23 @@ public class DbTests
     }
 
     [Fact]
+    public void BackupCopiesTheDatabaseIntoTheChosenFolder()
+    {
+        string db = TestDb.Fresh();
+        string folder = Directory.CreateDirectory(db + ".backup").FullName;
+        FormMain form = TestForm.Show();
+        Answer<Form>(d =>  // the folder chosen in Browse For Folder (Mono's dialog), then OK
+        {
+            Get<FolderBrowserDialog>(d.Controls.OfType<TreeView>().Single(), "parentDialog").SelectedPath = folder;
+            ((Button)d.AcceptButton).PerformClick();
+        });
+        Call(form, "menuFileBackup_Click", null, EventArgs.Empty);
+        TestForm.Close(form);
+        Assert.Equal(Const("MSG_BACKUP_DONE"), Status(form));
+        Assert.Equal(File.ReadAllBytes(db), File.ReadAllBytes(Path.Combine(folder, "Prawn.1.accdb")));
+    }
+
+    [Fact]
     public void NoticesShownOnceByDateAndRemoved()
     {
         TestDb.Fresh();
