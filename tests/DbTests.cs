@@ -79,12 +79,16 @@ public class DbTests
     {
         TestDb.Fresh();
         FormMain form = Show();
+        Get<TabControl>(form, "tabControlLog").SelectedTab = Get<TabPage>(form, "tabPageSetup");
+        Assert.Equal("", Edit(form, "grid_09_default_max_depth", "80"));
+        Assert.Contains("minimum depth cannot be greater", Edit(form, "grid_09_default_min_depth", "90"));
+        Assert.Equal("", Edit(form, "grid_09_default_soak_time", "36"));
+        Assert.Contains("minimum depth cannot be greater", Get<JotGridLog>(form, "grid_09").Rows[0].Cells["grid_09_default_min_depth"].ErrorText);
         JotDbLogDefault jotDbLogDefault = Get<JotDbLogDefault>(form, "jotDbLogDefault");
-        jotDbLogDefault.Update("default_soak_time", "36");
         jotDbLogDefault.Update("default_trap_type_1", "02");
         jotDbLogDefault.Update("default_weight_unit_catch", "");
         DataRow row = jotDbLogDefault.Get().Rows[0];
-        Assert.Equal(new object[] { 36, "02", DBNull.Value }, new[] { "soak_time", "trap_type_1", "weight_unit_catch" }.Select(f => row["default_" + f]));
+        Assert.Equal(new object[] { 36, 80, DBNull.Value, "02", DBNull.Value }, new[] { "soak_time", "max_depth", "min_depth", "trap_type_1", "weight_unit_catch" }.Select(f => row["default_" + f]));
 
         Func<string, DataGridViewComboBoxColumn> combo = c => (DataGridViewComboBoxColumn)Get<JotGridLog>(form, c.Substring(0, 7)).Columns[c];
         Assert.Contains("Pacific Standard Time", combo("grid_08_default_time_zone").Items.Cast<string>());
@@ -100,19 +104,10 @@ public class DbTests
         TestDb.Fresh();
         new JotDbLogHaul().Insert(Gps(2, 15, 10));
         FormMain form = Show();
-        Func<string, string, string> edit = (aColumn, aText) =>
-        {
-            JotGridLog grid = Get<JotGridLog>(form, aColumn.Substring(0, 7));
-            grid.CurrentCell = grid.Rows[0].Cells[aColumn];
-            grid.BeginEdit(true);
-            grid.EditingControl.Text = aText;
-            grid.CurrentCell = grid.Rows[0].Cells[0];
-            return grid.Rows[0].Cells[aColumn].ErrorText;
-        };
-        Assert.Equal("", edit("grid_02_haul_max_depth", "80"));
-        Assert.Contains("minimum depth cannot be greater", edit("grid_02_haul_min_depth", "90"));
-        Assert.Contains("invalid decimal number", edit("grid_05_haul_oct_wgt_kpt", "1.x"));
-        Assert.Equal("", edit("grid_03_haul_remark", "it's #3"));
+        Assert.Equal("", Edit(form, "grid_02_haul_max_depth", "80"));
+        Assert.Contains("minimum depth cannot be greater", Edit(form, "grid_02_haul_min_depth", "90"));
+        Assert.Contains("invalid decimal number", Edit(form, "grid_05_haul_oct_wgt_kpt", "1.x"));
+        Assert.Equal("", Edit(form, "grid_03_haul_remark", "it's #3"));
         DataRow row = new JotDbLogHaul().Get("2024").Rows[0];
         Assert.Equal(new object[] { 80, DBNull.Value, DBNull.Value, "it's #3" }, new[] { "max_depth", "min_depth", "oct_wgt_kpt", "remark" }.Select(f => row["haul_" + f]));
         Close(form);
@@ -198,8 +193,20 @@ public class DbTests
         Assert.Equal("May 03 2024 10:00 AM", date["notice_date"]);
         Assert.Equal("Area 28-1 closed", jotDbNotice.GetNotice((int)date["notice_id"]));
         Assert.StartsWith("Disclaimer: The closure notices are provided in good faith", jotDbNotice.GetDisclaimer());
+
+        // the Notice page: the older notice picked from the list, then read
+        jotDbNotice.Insert("May-01-2024 10:00:00 AM", "Area 28-2 closed");
+        FormMain form = Show();
+        Get<TabControl>(form, "tabControlLog").SelectedTab = Get<TabPage>(form, "tabPageNotice");
+        ComboBox dates = Get<ComboBox>(form, "tabPageNotice_comboBoxDate");
+        dates.Focus();
+        dates.SelectedIndex = 1;
+        Get<RichTextBox>(form, "tabPgaeNotice_textNotice").Focus();
+        Assert.Equal("Area 28-2 closed", Get<RichTextBox>(form, "tabPgaeNotice_textNotice").Text);
+        Close(form);
+
         jotDbNotice.DeleteNoticeId((int)date["notice_id"]);
-        Assert.Empty(jotDbNotice.GetDates().Rows);
+        Assert.Equal(1, jotDbNotice.GetDates().Rows.Count);
     }
 
     [Fact]

@@ -69,29 +69,30 @@ public class ItracTests : IDisposable
     [Fact]
     public void SatellitePageShowsStatusGpsAndVersion()
     {
-        Call(form, "tabPageSatellite_Enter", null, EventArgs.Empty);
-        Click("tabPageSatellite_ButtonConnectClick", "MSG_SATELLITE_STATUS_UPDATED");
-        Assert.Equal(new[] { "On", "OK", "OK" }, Values("status_power", "status_gps", "status_satellite"));
-        Click("tabPageSatellite_ButtonGpsClick", "MSG_SATELLITE_GPS_UPDATED");
+        Get<TabControl>(form, "tabControlLog").SelectedTab = Get<TabPage>(form, "tabPageSatellite");
+        Click("grid_11_cmd_connect", "MSG_SATELLITE_STATUS_UPDATED");
+        Click("grid_12_cmd_gps", "MSG_SATELLITE_GPS_UPDATED");
         string format = new JotDbLogDefault().GetLatLongFormat();
         string geofence = new JotGeofence().PointInPolygon(49.45, -123.3);
         Assert.StartsWith(DateTime.UtcNow.ToString("MMM-dd-yyyy "), Values("gps_date")[0]);
         Assert.Equal(new[] { new JotLatLongFormat().Format("49.45", format), new JotLatLongFormat().Format("-123.3", format), "8",
             new JotDbMgntArea().GetSubArea(49.45, -123.3), geofence.Length > 0 ? geofence : "Unavailable" },
             Values("gps_latitude", "gps_longitude", "gps_satellite_count", "gps_sub_area", "gps_geofence"));
-        Click("tabPageSatellite_ButtonFirmwareVersionClick", "MSG_SATELLITE_FIRMWARE_VERSION_UPATED");
+        Click("grid_15_cmd_version", "MSG_SATELLITE_FIRMWARE_VERSION_UPATED");
         Assert.Equal(new[] { "4", "1", "2", "3" }, Values("version_model", "version_major", "version_minor", "version_internal"));
+        Assert.Equal(new[] { "On", "OK", "OK" }, Values("status_power", "status_gps", "status_satellite"));
+        Assert.All(Get<JotGridLog>(form, "grid_12").Rows[0].Cells.Cast<DataGridViewCell>(), c => Assert.True(c.OwningColumn.Width >= c.PreferredSize.Width, c.OwningColumn.Name)); // not cut off
     }
 
     [Fact]
     public void SampleNeedsTheHourMinuteCodeThenSendsPosition()
     {
-        Call(form, "tabPageSatellite_Enter", null, EventArgs.Empty);
-        Click("tabPageSatellite_ButtonSendSampleClick", "MSG_SATELLITE_SAMPLE_REQUIRED");
-        Call(form, "tabPageSatellite_Display", "satellite_sample_authorization", "9999");
-        Click("tabPageSatellite_ButtonSendSampleClick", "MSG_SATELLITE_SAMPLE_INVALID");
-        Call(form, "tabPageSatellite_Display", "satellite_sample_authorization", DateTime.Now.ToString("hhmm"));
-        Click("tabPageSatellite_ButtonSendSampleClick", "MSG_SATELLITE_SAMPLE_SENT");
+        Get<TabControl>(form, "tabControlLog").SelectedTab = Get<TabPage>(form, "tabPageSatellite");
+        Click("grid_14_cmd_sample", "MSG_SATELLITE_SAMPLE_REQUIRED");
+        Edit(form, "grid_14_satellite_sample_authorization", "9999");
+        Click("grid_14_cmd_sample", "MSG_SATELLITE_SAMPLE_INVALID");
+        Edit(form, "grid_14_satellite_sample_authorization", DateTime.Now.ToString("hhmm"));
+        Click("grid_14_cmd_sample", "MSG_SATELLITE_SAMPLE_SENT");
         Assert.Equal(new[] { "", new JotDbMgntArea().GetSubArea(49.45, -123.3) }, Values("sample_authorization", "sample_sub_area"));
         Assert.Contains("\r\nV,", Assert.Single(Sent(dir)));
     }
@@ -160,10 +161,12 @@ public class ItracTests : IDisposable
         Assert.True(Pump(() => aDone() && Idle(form)), Status(form));
     }
 
-    // A Satellite page button, then its status and the unit's port closed.
-    private void Click(string aHandler, string aStatus)
+    // A Satellite page button clicked (its grid takes the focus), then its status and the unit's port closed.
+    private void Click(string aButton, string aStatus)
     {
-        Call(form, aHandler, null, null);
+        JotGridLog grid = Get<JotGridLog>(form, aButton.Substring(0, 7));
+        grid.Focus();
+        Call(grid, "OnCellClick", new DataGridViewCellEventArgs(grid.Columns[aButton].Index, 0));
         Pump(() => Status(form) == Const(aStatus) && Idle(form));
         Assert.Equal(Const(aStatus), Status(form));
     }

@@ -126,6 +126,18 @@ internal static class TestForm
         return timer;
     }
 
+    // Types aText into aColumn's cell as the user does: into the grid, its edit box, then Tab. Returns the cell's error text.
+    public static string Edit(FormMain aForm, string aColumn, string aText)
+    {
+        JotGridLog grid = Get<JotGridLog>(aForm, aColumn.Substring(0, 7));
+        grid.Focus();
+        grid.CurrentCell = grid.Rows[0].Cells[aColumn];
+        grid.BeginEdit(true);
+        grid.EditingControl.Text = aText;
+        Call(grid, "ProcessTabKey", Keys.Tab);
+        return grid.Rows[0].Cells[aColumn].ErrorText;
+    }
+
     // The messages the simulated iTrac unit sent, oldest first.
     public static string[] Sent(string aDir)
     {

@@ -333,6 +333,7 @@ namespace DrareVo
             this.tabPageSetup.Name = "tabPageSetup";
             this.tabPageSetup.Text = "Setting";
             this.tabPageSetup.Enter += new System.EventHandler(this.tabPageSetup_Enter);
+            this.tabPageSetup.Leave += new System.EventHandler(this.tabPage_Leave);
             this.grid_08.AllowUserToAddRows = false;
             this.grid_08.AllowUserToDeleteRows = false;
             this.grid_08.Columns.AddRange(new DataGridViewColumn[] {
@@ -402,6 +403,7 @@ namespace DrareVo
             this.tabPageNotice.Name = "tabPageNotice";
             this.tabPageNotice.Text = "Notice";
             this.tabPageNotice.Enter += new System.EventHandler(this.tabPageNotice_Enter);
+            this.tabPageNotice.Leave += new System.EventHandler(this.tabPage_Leave);
             this.tabPageNotice_labelDisclaimer.Location = new Point(8, 8);
             this.tabPageNotice_labelDisclaimer.Name = "tabPageNotice_labelDisclaimer";
             this.tabPageNotice_labelDisclaimer.Size = new Size(680, 64);
@@ -452,6 +454,7 @@ namespace DrareVo
             this.tabPageSatellite.Name = "tabPageSatellite";
             this.tabPageSatellite.Text = "Satellite";
             this.tabPageSatellite.Enter += new System.EventHandler(this.tabPageSatellite_Enter);
+            this.tabPageSatellite.Leave += new System.EventHandler(this.tabPage_Leave);
             this.grid_11.AllowUserToAddRows = false;
             this.grid_11.AllowUserToDeleteRows = false;
             this.grid_11.AutoGenerateColumns = false;

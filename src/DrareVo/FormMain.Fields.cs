@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Speech.Synthesis;
 
 namespace DrareVo
@@ -78,6 +79,7 @@ namespace DrareVo
         private JotGridLogs gridSetString;
         private JotGridLogs gridTableTrap;
         private JotGridLogs gridSatellite;
+        private TabPage tabPageEntered; // Mono raises a page's Enter again as focus moves inside it, Windows only as it comes in
         private JotDelcom setHaulSwitch;
         private JotDump jotDump;
         private JotGeofence jotGeofence;

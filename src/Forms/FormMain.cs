@@ -783,6 +783,8 @@ public partial class FormMain : Form
   }
 
   private void tabPageNotice_Enter (object sender, EventArgs e) {
+    if (tabPageEntered == tabPageNotice) return;
+    tabPageEntered = tabPageNotice;
     tabPageNotice_DisplayCallBack ();
   }
 
@@ -895,9 +897,12 @@ public partial class FormMain : Form
 
   private void tabPageSatellite_Display (string aField, string aValue) {
     gridSatellite.SetValue (aField, aValue);
+    gridSatellite.ResizeColumns ();
   }
 
   private void tabPageSatellite_Enter (object sender, EventArgs e) {
+    if (tabPageEntered == tabPageSatellite) return;
+    tabPageEntered = tabPageSatellite;
     FormMain_CursorWaitCallBack ();
     gridSatellite.SetTimeZoneId     (jotDbLogDefault.Get ("default_time_zone"))
                  .SetLatLongFormat  (jotDbLogDefault.Get ("default_lat_long_format"))
@@ -906,9 +911,15 @@ public partial class FormMain : Form
   }
 
   private void tabPageSetup_Enter (object sender, EventArgs e) {
+    if (tabPageEntered == tabPageSetup) return;
+    tabPageEntered = tabPageSetup;
     FormMain_CursorWaitCallBack ();
     gridDefault.Display ();
     FormMain_CursorDefaultCallBack ();
+  }
+
+  private void tabPage_Leave (object sender, EventArgs e) {
+    tabPageEntered = null;
   }
 
   private void title_SetTextCallBack (string aMessage) {

@@ -93,6 +93,7 @@ namespace DrareVo
         {
             DefaultCellStyle.SelectionBackColor = Color.White;
             DefaultCellStyle.SelectionForeColor = foreColor;
+            Invalidate(); // Mono does not repaint on a cell style's colour change
         }
         public void SetShowSelection()
         {
@@ -105,12 +106,13 @@ namespace DrareVo
         #region Private/Protected Members
         private void JotGrid_Enter(object sender, EventArgs e)
         {
-            if (CurrentCell != null && this[0,0].Visible)
+            if (!isEntered && CurrentCell != null && this[0,0].Visible)
             {
                 if (RowCount == 1){
                     CurrentCell = this[0, 0];
                 }
             }
+            isEntered = true;
             SetShowSelection();
         }
         private void JotGrid_DataError(object sender, DataGridViewDataErrorEventArgs e)
@@ -119,6 +121,7 @@ namespace DrareVo
         }
         private void JotGrid_Leave(object sender, EventArgs e)
         {
+            isEntered = false;
             SetHideSelection();
         }
         private void JotGrid_Scroll(object sender, ScrollEventArgs e)
@@ -128,6 +131,7 @@ namespace DrareVo
 
 
         private Color foreColor = Color.Blue;
+        private bool isEntered = false; // Mono raises Enter again as focus moves inside the grid, Windows only as it comes in
         #endregion
     }
 }
