@@ -43,10 +43,16 @@ public class DialogTests : IDisposable
     [Fact]
     public void AddStringAddsEnteredSetAndHaulAndSendsThemClosingAddsNothing()
     {
+        new JotDbLogHaul().Insert("Jun-01-2025 05:00:00 PM", "1", "49.4500000", "-123.3000000", "28-2", "2025", "Entered");
+        Call(form, "menuComboBoxFishingYear_UpdateCallBack");
+        ToolStripComboBox years = Get<ToolStripComboBox>(form, "menuComboBoxFishingYear");
+        years.SelectedItem = "2025";
         AddString("buttonAddHaul", 49, 27, -123, 18);
+        string year = DateTime.UtcNow.Year.ToString();
+        Assert.Equal(year, years.Text);  // the Log switched to the added string's year
         AddString("buttonAddSet", 49, 27, -123, 18);
         AddString(null, 49, 27, -123, 18);
-        DataRow haul = Get<JotDbLogHaul>(form, "jotDbLogHaul").Get("").Rows.Cast<DataRow>().Single();
+        DataRow haul = Get<JotDbLogHaul>(form, "jotDbLogHaul").Get(year).Rows.Cast<DataRow>().Single();
         DataRow set = Get<JotDbLogSet>(form, "jotDbLogSet").Get("").Rows.Cast<DataRow>().Single();
         Assert.Equal(new object[] { "Entered", 1, "49.4500000", "-123.3000000" }, new[] { haul["haul_record_type"], haul["haul_string"], haul["haul_latitude"], haul["haul_longitude"] });
         Assert.Equal(new object[] { "Entered", 1 }, new[] { set["set_record_type"], set["set_string"] });

@@ -97,6 +97,7 @@ namespace DrareVo
                         JotDbLogSet.TYPE_SUB_AREA, JotDbLogSet.TYPE_FISHING_YEAR, JotDbLogSet.TYPE_RECORD_TYPE });
             }
 
+            jotDbLogDefault.Update(JotDbLogDefault.FLD_FISHING_YEAR, utcDate.Year.ToString());
             StringType = aStringType;
             UtcDate = utcDate;
             Latitude = latitude;
