@@ -1301,9 +1301,13 @@ namespace DrareVo
                     case PacketState.Data:
                         checkSumCalulated += aData;
                         packetState = packetReceived.Parse(aData);
+                        if (packetState == PacketState.CheckSumStart)
+                            checkSumCalulated -= aData; // the unit sums from the type to the network ack, not the application ack
                         break;
 
                     case PacketState.EndEnd:
+                        if (aData != PACKET_END_END || checkSum != (ushort) checkSumCalulated)
+                            goto default;
                         packetState = PacketState.HeaderStart;
                         jotDump.Write(string.Format("{0} Recv:{1}", aPortName,  dumpData));
                         dumpData = "";
@@ -1312,6 +1316,8 @@ namespace DrareVo
                         break;
 
                     case PacketState.EndStart:
+                        if (aData != PACKET_END_START)
+                            goto default;
                         packetState = PacketState.EndEnd;
                         break;
 
@@ -1358,6 +1364,10 @@ namespace DrareVo
                         else if (aData == PACKET_TYPE_MSG_RESPONSE_COUNT)
                         {
                             packetReceived = new PacketReceivedMsgCount();
+                        }
+                        else
+                        {
+                            packetReceived = new PacketReceivedAcknowledgement();
                         }
 
                         packetState = PacketState.Data;
@@ -2359,7 +2369,7 @@ namespace DrareVo
 
                 if (satellite == LED_SATELLITE_OK)
                     returnValue = "OK";
-                else
+                else if (satellite == LED_SATELLITE_TX)
                     returnValue = "Transmitting";
 
                 return returnValue;

@@ -153,6 +153,21 @@ public class ItracTests : IDisposable
         Assert.NotNull(answers[5].packetMsgQueued);
     }
 
+    [Fact]
+    public void PacketDropsCorruptAnswersAndTakesOtherTypesAsAcknowledgements()
+    {
+        List<JotItrac.Packet.PacketType> types = new List<JotItrac.Packet.PacketType>();
+        JotItrac.PacketReceivedLed led = null;
+        JotItrac.Packet packet = new JotItrac.Packet();
+        packet.Received += (t, e) => { types.Add(t); led = led ?? e.packetLed; };
+        // a GPS answer with its satellite count changed, an LED answer with a wrong end, an LED answer (no coverage), an answer of another type
+        foreach (string b in ("AA 55 0C 07 07 E8 05 14 0D 2A 77 24 1D 79 78 A0 B6 81 E9 C0 00 96 23 28 00 00 00 00 09 01 01 01 07 66 FF CC " +
+            "AA 55 12 08 01 00 00 00 01 01 00 1C FF CD AA 55 12 0D 01 00 02 00 01 01 00 23 FF CC AA 55 01 0E 00 01 01 01 00 11 FF CC").Split(' '))
+            packet.Input("", Convert.ToByte(b, 16));
+        Assert.Equal("Led Acknowledgement", string.Join(" ", types));
+        Assert.Equal("No Converage", led.Satellite());
+    }
+
     // F5/F8 answered Yes in the confirm, then the job waited for until Idle (port closed, both buttons back).
     private void Press(Keys aKey, Func<bool> aDone)
     {
