@@ -17,7 +17,7 @@ using Microsoft.Win32.SafeHandles;
 
 namespace DrareVo
 {
-    public class JotItrac : SerialPort
+    public class JotItrac : SerialPort, IDisposable
     {
         #region Constants
 
@@ -503,6 +503,7 @@ namespace DrareVo
             {
                 connect = false;
                 jotDump.Write(e.Message);
+                jotFtdi.Close();
             }
             return connect;
         }
@@ -2715,7 +2716,7 @@ namespace DrareVo
 
             public void CleanUp()
             {
-                for (int i = 0; i < messages.Count; i++)
+                for (int i = messages.Count - 1; i >= 0; i--)
                 {
                     //Remove message if it is older than a day or has been read
                     if (DateTime.Now.Subtract(messages[i].Created).Days > 1 || messages[i].IsRead)

@@ -101,7 +101,10 @@ namespace DrareVo
         {
             byte[] data = new byte[1];
             uint count = 0;
-            ftdi.Read(data, 1, ref count);
+            FTDI.FT_STATUS status = ftdi.Read(data, 1, ref count);
+
+            if (status != FTDI.FT_STATUS.FT_OK || count == 0)
+                throw new Exception(string.Format("Read {0}", status));
             return data[0];
         }
 
