@@ -1,8 +1,10 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DrareVo;
 using JotEventArgs;
@@ -230,6 +232,10 @@ public class DbTests
         Assert.Equal("28-2", jotDbMgntArea.GetSubArea(49.45, -123.3));
         Assert.Equal("", jotDbMgntArea.GetSubArea(49.54, -123.44)); // in 28-2's box, outside its slanted side
         Assert.Equal("", jotDbMgntArea.GetSubArea(48.0, -123.0));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");  // a decimal comma
+        try { Assert.Equal("28-2", jotDbMgntArea.GetSubArea(49.45, -123.3)); }
+        finally { Thread.CurrentThread.CurrentCulture = culture; }
     }
 
     [Fact]

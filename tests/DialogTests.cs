@@ -89,6 +89,14 @@ public class DialogTests : IDisposable
     }
 
     [Fact]
+    public void AddStringDegreesAndMinutesKeepZeroDegreesNorthOrEast()
+    {
+        JotLatLongFormat format = new JotLatLongFormat();
+        Assert.Equal(0.5, format.ToDegree(0, 30));
+        Assert.Equal(0.5, format.ToDegree(0, 29, 60));
+    }
+
+    [Fact]
     public void ExportWritesYearFileIntoChosenFolder()
     {
         new JotDbLogHaul().Insert("Jun-01-2024 05:00:00 PM", "1", "49.4500000", "-123.3000000", "29-5", "2024", "Entered");

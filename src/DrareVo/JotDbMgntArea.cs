@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 
 namespace DrareVo
 {
@@ -45,7 +46,7 @@ namespace DrareVo
                         , FLD_MGNT_AREA_POINT__ID
                         , FLD_MGNT_AREA_MAP__MGNT_AREA_POINT_ID)
                     , FLD_MGNT_AREA_MAP__MGNT_AREA_ID
-                    , string.Format(
+                    , string.Format(CultureInfo.InvariantCulture,
                         "min({0}) <= {1} and max({0}) >= {1} and min({2}) <= {3} and max({2}) >= {3}"
                         , FLD_MGNT_AREA_POINT__LATITUDE
                         , aLatitude

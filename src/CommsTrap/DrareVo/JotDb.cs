@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using System.Text;
 using System.Windows;
 using Microsoft.Reporting.WinForms;
@@ -192,7 +193,7 @@ namespace DrareVo
             UpdateTable(aTable,
                          SqlUpdateCmd(aTable,
                                        aField,
-                                       aSingle.ToString("0.000"),
+                                       aSingle.ToString("0.000", CultureInfo.InvariantCulture),
                                        aSqlWhere));
         }
 

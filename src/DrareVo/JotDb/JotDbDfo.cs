@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 
 namespace DrareVo
 {
@@ -444,7 +445,7 @@ namespace DrareVo
             string xValue = aNullValue;
             if (aField != null)
             {
-                xValue = aField.ToString();
+                xValue = Convert.ToString(aField, CultureInfo.InvariantCulture);
                 if (xValue.Length == 0)
                 {
                     xValue = aNullValue;

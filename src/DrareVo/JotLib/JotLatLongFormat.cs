@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 
 namespace DrareVo
@@ -35,7 +36,7 @@ namespace DrareVo
                 return "";
             }
 
-            return Degree((double)float.Parse(aLatLong));
+            return Degree(double.Parse(aLatLong));
         }
 
         public string Degree(double aLatLong)
@@ -90,12 +91,12 @@ namespace DrareVo
                 return "";
             }
 
-            return Minute((double)float.Parse(aLatLong));
+            return Minute(double.Parse(aLatLong));
         }
 
         public string Minute(double aLatLong)
         {
-            return ((Math.Abs(aLatLong) - Math.Abs(Math.Truncate(aLatLong))) * 60).ToString();
+            return ((Math.Abs(aLatLong) - Math.Abs(Math.Truncate(aLatLong))) * 60).ToString(CultureInfo.InvariantCulture);
         }
 
         public double ToDegree(double aDegree, double aMinute)
@@ -104,7 +105,7 @@ namespace DrareVo
 
             xReturn += (aMinute / 60);
 
-            return xReturn * (aDegree > 0 ? 1 : -1);
+            return xReturn * (aDegree >= 0 ? 1 : -1);
         }
 
         public double ToDegree(double aDegree, double aMinute, double aSecond)
@@ -113,7 +114,7 @@ namespace DrareVo
 
             xReturn += ((aMinute + (aSecond / 60)) / 60);
 
-            return xReturn * (aDegree > 0 ? 1 : -1);
+            return xReturn * (aDegree >= 0 ? 1 : -1);
         }
         #endregion
     }
