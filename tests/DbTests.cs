@@ -159,7 +159,10 @@ public class DbTests
         jotDbLogHaul.Update("haul_wgt_unit_octopus", "KG", hauls.Rows[0]["haul_id"].ToString());
         jotDbLogHaul.Update("haul_wgt_unit_octopus", "", hauls.Rows[1]["haul_id"].ToString());
 
-        Assert.Equal("", new JotDbDfo().Export("2024", dir, ""));
+        JotDbDfo jotDbDfo = new JotDbDfo();
+        Assert.Equal("", jotDbDfo.Export("2024", dir, JotDbDfo.DB_FILE));
+        jotDbDfo.Dispose();
+        Assert.Equal(ConnectionState.Closed, Call(Get<object>(jotDbDfo, "connection"), "get_State"));
         DataTable prawn = new DataTable();
         new SqliteDataAdapter("select * from [Prawn] order by [DAY]", "Data Source=" + dir + "2024PrawnLog.mdb").Fill(prawn);
         Assert.Equal(2, prawn.Rows.Count);
@@ -209,6 +212,8 @@ public class DbTests
 
         jotDbNotice.DeleteNoticeId((int)date["notice_id"]);
         Assert.Equal(1, jotDbNotice.GetDates().Rows.Count);
+        jotDbNotice.Insert("", "Area 29-1 closed");  // a notice without a date is kept
+        Assert.Equal(2, jotDbNotice.GetDates().Rows.Count);
     }
 
     [Fact]

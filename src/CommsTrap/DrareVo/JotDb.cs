@@ -86,6 +86,7 @@ namespace DrareVo
                 catch (Exception e)
                 {
                     jotDump.Write(e.Message);
+                    error = e.Message;
                 }
             }
             return error;
@@ -109,6 +110,7 @@ namespace DrareVo
 
         public void Dispose()
         {
+            ConnectionClose();
         }
 
         protected void SqlDelete(String aTable, String aSqlWhere)
@@ -137,7 +139,7 @@ namespace DrareVo
                 values = String.Format("{0}{1}{2}",
                                        values,
                                        values.Length > 0 ? ", " : "",
-                                       aDataType[i] == FieldType.Integer || aDataType[i] == FieldType.Single ? SetValueNull(aValues[i])
+                                       aDataType[i] == FieldType.Integer || aDataType[i] == FieldType.Single || (aDataType[i] == FieldType.Date && aValues[i].Length == 0) ? SetValueNull(aValues[i])
                                                                                                               : SetValueQuote(aValues[i]));
             }
 
@@ -503,6 +505,7 @@ namespace DrareVo
             catch (Exception e)
             {
                 jotDump.Write(String.Format("Create:{0}", e.Message));
+                error = e.Message;
             }
             return error;
         }

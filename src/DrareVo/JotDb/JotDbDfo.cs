@@ -169,7 +169,7 @@ namespace DrareVo
         public string Export(string aFishingYear, string aDirectory, string aDbFile)
         {
             DbDirectory = aDirectory;
-            DbFileName = string.Format("{0}{1}", aFishingYear, DB_FILE);
+            DbFileName = string.Format("{0}{1}", aFishingYear, aDbFile);
 
             string xResult = CreateDb();
             if (xResult.Length == 0)
