@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using DrareVo;
 using Xunit;
@@ -17,6 +18,20 @@ public class StartTests
         Assert.True(tabs.Visible);
         Assert.Equal(new[] { "Log", "Setting", "Notice", "Satellite", "Help" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
         Assert.Contains("Start version: ", File.ReadAllText(db.Replace("Prawn.1.accdb", "Dump.Main.log")));
+        Close(form);
+    }
+
+    [Fact]
+    public void ClockTicksOnTheWindowsThread()
+    {
+        TestDb.Fresh();
+        FormMain form = Show();
+        Get<System.Timers.Timer>(form, "clock").Stop();
+        ToolStripItem clock = Get<ToolStripItem>(form, "menuClock");
+        clock.Text = "";
+        Task.Run(() => Call(form, "menuClock_Elapsed", null, null)).Wait();  // the timer's thread
+        Assert.Equal("", clock.Text);
+        Assert.True(Pump(() => clock.Text.Length > 0));
         Close(form);
     }
 

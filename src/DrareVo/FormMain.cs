@@ -249,6 +249,7 @@ namespace DrareVo
 
         private void menuClock_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
+            if (InvokeRequired) { this.BeginInvoke(new System.Timers.ElapsedEventHandler(menuClock_Elapsed), new object[] { sender, e }); return; }
             menuClock.Text = DateTime.Now.ToString("MMM-dd-yyyy hh:mm tt");
         }
 
@@ -382,7 +383,10 @@ namespace DrareVo
 
         private void menuFileAbout_Click(object sender, EventArgs e)
         {
-            new JotFormAboutBox().ShowDialog();
+            using (JotFormAboutBox aboutBox = new JotFormAboutBox())
+            {
+                aboutBox.ShowDialog();
+            }
         }
 
         private void menuFileBackup_Click(object sender, EventArgs e)
@@ -433,7 +437,10 @@ namespace DrareVo
 
         private void menuFileExport_Click(object sender, EventArgs e)
         {
-            new JotFormExport().ShowDialog();
+            using (JotFormExport formExport = new JotFormExport())
+            {
+                formExport.ShowDialog();
+            }
         }
 
         private void menuFileSpeech_Click(object sender, EventArgs e)
