@@ -67,7 +67,7 @@ namespace System.Speech.Recognition
         public RecognitionResult Result { get; private set; }
     }
 
-    internal class SpeechRecognitionEngine
+    internal class SpeechRecognitionEngine : IDisposable
     {
         private List<string> phrases = new List<string>();
         private string input;
@@ -100,6 +100,12 @@ namespace System.Speech.Recognition
         {
             listener.Dispose();
             operation = null;
+        }
+
+        /// <summary>Stops listening for good.</summary>
+        public void Dispose()
+        {
+            if (listener != null) { RecognizeAsyncCancel(); }
         }
 
         private void listen(object aOperation)

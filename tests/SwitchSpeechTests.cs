@@ -89,6 +89,15 @@ public class SwitchSpeechTests : IDisposable
         Call(form, "menuFileSpeech_Click", null, EventArgs.Empty);
         Assert.False(Confirm("Computer No"));
         Assert.True(Confirm("Computer Yes"));
+
+        // answered by button: the confirm's recognizer stops listening with it
+        JotSpeech speech = null;
+        Answer<JotFormConfirm>(d => { speech = Get<JotSpeech>(d, "jotSpeech"); Get<Button>(d, "buttonNo").PerformClick(); });
+        Assert.False((bool)Call(form, "isConfirm", "Send?"));
+        bool heard = false;
+        speech.SpeechRecognized += (s, e) => heard = true;
+        File.AppendAllText(Path.Combine(dir, "heard"), "Computer Yes\n");
+        Assert.False(Pump(() => heard, 20));
     }
 
     [Fact]

@@ -20,6 +20,10 @@ namespace DrareVo
 			{
 				components.Dispose();
 			}
+			if (disposing && jotSpeech != null)
+			{
+				jotSpeech.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
