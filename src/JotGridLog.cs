@@ -684,6 +684,7 @@ namespace DrareVo {
             if (e.Control.GetType().ToString() == "System.Windows.Forms.DataGridViewTextBoxEditingControl")
             {
                 ((TextBox)e.Control).CharacterCasing = CharacterCasing.Normal;
+                ((TextBox)e.Control).UseSystemPasswordChar = false;
 
                 // Get the DataGridView-specific Name of the cell. DataGridView names all the cells in a row
                 // the same as the column name. The way to distinguish one cell in a row from another is by the
