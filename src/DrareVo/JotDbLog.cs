@@ -57,7 +57,7 @@ namespace DrareVo
         {
             DateTime dt = TimeZoneInfo.ConvertTimeFromUtc(aUtcDateTime, TimeZoneInfo.FindSystemTimeZoneById("Pacific Standard Time"));
             return TimeZoneInfo.ConvertTimeToUtc(new DateTime(dt.Year, dt.Month, dt.Day, 23, 59, 59),
-                TimeZoneInfo.FindSystemTimeZoneById("Pacific Standard Time")).ToString("MMM-dd-yyyy HH:mm");
+                TimeZoneInfo.FindSystemTimeZoneById("Pacific Standard Time")).ToString("MMM-dd-yyyy HH:mm:ss");
         }
     }
 }
