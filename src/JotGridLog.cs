@@ -484,13 +484,13 @@ namespace DrareVo {
                                 case "default_max_depth":
                                     if (e.FormattedValue.ToString().Length > 0)
                                     {
-                                        string strMaxDepth = GetValue("default_min_depth", e.RowIndex);
-                                        if (strMaxDepth.Length > 0)
+                                        string strMinDepth = GetValue("default_min_depth", e.RowIndex);
+                                        if (strMinDepth.Length > 0)
                                         {
-                                            int maxDepth = 0, minDepth = 0;
-                                            if (int.TryParse(e.FormattedValue.ToString(), out minDepth) && int.TryParse(strMaxDepth, out maxDepth))
+                                            int minDepth = 0, maxDepth = 0;
+                                            if (int.TryParse(e.FormattedValue.ToString(), out maxDepth) && int.TryParse(strMinDepth, out minDepth))
                                             {
-                                                if (maxDepth > minDepth)
+                                                if (minDepth > maxDepth)
                                                 {
                                                     Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = "Value not saved, maximum depth cannot be less than minimum depth, reenter";
                                                 }
@@ -553,13 +553,13 @@ namespace DrareVo {
                                 case "haul_max_depth":
                                     if (e.FormattedValue.ToString().Length > 0)
                                     {
-                                        string strMaxDepth = GetValue("haul_min_depth", e.RowIndex);
-                                        if (strMaxDepth.Length > 0)
+                                        string strMinDepth = GetValue("haul_min_depth", e.RowIndex);
+                                        if (strMinDepth.Length > 0)
                                         {
-                                            int maxDepth = 0, minDepth = 0;
-                                            if (int.TryParse(e.FormattedValue.ToString(), out minDepth) && int.TryParse(strMaxDepth, out maxDepth))
+                                            int minDepth = 0, maxDepth = 0;
+                                            if (int.TryParse(e.FormattedValue.ToString(), out maxDepth) && int.TryParse(strMinDepth, out minDepth))
                                             {
-                                                if (maxDepth > minDepth)
+                                                if (minDepth > maxDepth)
                                                 {
                                                     Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = "Value not saved, maximum depth cannot be less than minimum depth, reenter";
                                                 }

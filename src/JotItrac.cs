@@ -1642,7 +1642,7 @@ namespace DrareVo
 
         #endregion
 
-        #region PacketReceivedGprsPosition class
+        #region PacketReceivedGpsPosition class
 
         public class PacketReceivedGpsPosition : PacketReceived
         {
@@ -2272,11 +2272,11 @@ namespace DrareVo
             private const byte LED_POWER_OFF = 0x00;
             private const byte LED_GPS_OK = 0x00;
             private const byte LED_GPS_ACQUIRING = 0x01;
-            private const byte LED_GPS_NO_FIX1 = 0x02;
+            private const byte LED_GPS_NO_FIX = 0x02;
             private const byte LED_MESSAGE_EMPTY = 0x00;
             private const byte LED_SATELLITE_OK = 0x00;
             private const byte LED_SATELLITE_TX = 0x01;
-            private const byte LED_SATELLITE_NO_COVERAGE1 = 0x02;
+            private const byte LED_SATELLITE_NO_COVERAGE = 0x02;
             private byte gps;
             private byte message;
             private byte power;
@@ -2287,8 +2287,8 @@ namespace DrareVo
             {
                 packetType = Packet.PacketType.Led;
                 power = LED_POWER_OFF;
-                gps = LED_GPS_NO_FIX1;
-                satellite = LED_SATELLITE_NO_COVERAGE1;
+                gps = LED_GPS_NO_FIX;
+                satellite = LED_SATELLITE_NO_COVERAGE;
                 message = LED_MESSAGE_EMPTY;
             }
 
@@ -2688,17 +2688,17 @@ namespace DrareVo
 
             public void AddMessage(int aEmail, byte aPart, int aNumberOfParts, byte[] aData)
             {
-                bool newMsg = false;
+                bool isFound = false;
                 foreach (ReceiveMessage t in messages)
                 {
                     if (aEmail == t.Email)
                     {
-                        newMsg = true;
+                        isFound = true;
                         break;
                     }
                 }
 
-                if (!newMsg)
+                if (!isFound)
                     messages.Add(new ReceiveMessage(aEmail, aNumberOfParts));
 
                 foreach (ReceiveMessage t in messages)

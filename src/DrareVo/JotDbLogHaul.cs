@@ -106,31 +106,31 @@ namespace DrareVo
             string result = "";
             if (aSetId.Length > 0)
             {
-                DataTable setTable = GetSetId(aSetId);
-                if ((setTable != null) && (setTable.Rows.Count > 0))
+                DataTable haulTable = GetSetId(aSetId);
+                if ((haulTable != null) && (haulTable.Rows.Count > 0))
                 {
                     if (aJotDbLogDefault != null)
                     {
-                        result = MSG_SET_ID_ASSIGNED + " - " + aJotDbLogDefault.GetTimeZoneDate((DateTime)setTable.Rows[0][FLD_DATE]).ToString("MMM-dd-yyyy HH:mm") + ", string " + setTable.Rows[0][FLD_STRING].ToString();
+                        result = MSG_SET_ID_ASSIGNED + " - " + aJotDbLogDefault.GetTimeZoneDate((DateTime)haulTable.Rows[0][FLD_DATE]).ToString("MMM-dd-yyyy HH:mm") + ", string " + haulTable.Rows[0][FLD_STRING].ToString();
                     }
                 }
                 else
                 {
-                    setTable = GetHaulId(aHaulId);
-                    if ((setTable != null) && (setTable.Rows.Count == 1))
+                    haulTable = GetHaulId(aHaulId);
+                    if ((haulTable != null) && (haulTable.Rows.Count == 1))
                     {
-                        if (setTable.Rows[0][FLD_SET_ID].ToString().Length > 0)
+                        if (haulTable.Rows[0][FLD_SET_ID].ToString().Length > 0)
                         {
                             result = MSG_ASSIGNED;
                         }
                         else if (aJotDbLogSet != null)
                         {
-                            DataTable setsTable = aJotDbLogSet.GetById(aSetId);
+                            DataTable setTable = aJotDbLogSet.GetById(aSetId);
                             try
                             {
-                                if ((setsTable != null) && (setsTable.Rows.Count == 1))
+                                if ((setTable != null) && (setTable.Rows.Count == 1))
                                 {
-                                    if (DateTime.Compare((DateTime)setsTable.Rows[0]["set_date"], (DateTime)setTable.Rows[0][FLD_DATE]) > 0)
+                                    if (DateTime.Compare((DateTime)setTable.Rows[0]["set_date"], (DateTime)haulTable.Rows[0][FLD_DATE]) > 0)
                                     {
                                         result = MSG_SET_ID_DATE;
                                     }
@@ -138,24 +138,24 @@ namespace DrareVo
                                     {
                                         SqlUpdate(TABLE,
                                             new List<string>() { FLD_SET_ID, FLD_SET_STRING, FLD_SET_DATE, FLD_SET_LATITUDE, FLD_SET_LONGITUDE, FLD_SOAK_TIME },
-                                            new List<string>() { setsTable.Rows[0]["set_id"].ToString(), setsTable.Rows[0]["set_string"].ToString(), setsTable.Rows[0]["set_date"].ToString(), setsTable.Rows[0]["set_latitude"].ToString(), setsTable.Rows[0]["set_longitude"].ToString(), ((int)(((DateTime)setTable.Rows[0][FLD_DATE] - (DateTime)setsTable.Rows[0]["set_date"]).TotalHours + 0.5)).ToString() },
+                                            new List<string>() { setTable.Rows[0]["set_id"].ToString(), setTable.Rows[0]["set_string"].ToString(), setTable.Rows[0]["set_date"].ToString(), setTable.Rows[0]["set_latitude"].ToString(), setTable.Rows[0]["set_longitude"].ToString(), ((int)(((DateTime)haulTable.Rows[0][FLD_DATE] - (DateTime)setTable.Rows[0]["set_date"]).TotalHours + 0.5)).ToString() },
                                             new List<FieldType>() { FieldType.Integer, FieldType.Integer, FieldType.Date, FieldType.String, FieldType.String, FieldType.Integer },
-                                            SqlWhere(FLD_ID, "=", (int)setTable.Rows[0][FLD_ID]));
+                                            SqlWhere(FLD_ID, "=", (int)haulTable.Rows[0][FLD_ID]));
                                         aJotDbLogSet.Assign(aSetId);
                                         if (aJotDbLogDefault != null)
                                         {
                                             result = string.Format("Set string {0}, {1} assigned to haul string {2}, {3}",
-                                                setsTable.Rows[0]["set_string"].ToString(),
-                                                aJotDbLogDefault.GetTimeZoneDate((DateTime)setsTable.Rows[0]["set_date"]).ToString("MMM-dd-yyyy HH:mm"),
-                                                setTable.Rows[0][FLD_STRING].ToString(),
-                                                aJotDbLogDefault.GetTimeZoneDate((DateTime)setTable.Rows[0][FLD_DATE]).ToString("MMM-dd-yyyy HH:mm"));
+                                                setTable.Rows[0]["set_string"].ToString(),
+                                                aJotDbLogDefault.GetTimeZoneDate((DateTime)setTable.Rows[0]["set_date"]).ToString("MMM-dd-yyyy HH:mm"),
+                                                haulTable.Rows[0][FLD_STRING].ToString(),
+                                                aJotDbLogDefault.GetTimeZoneDate((DateTime)haulTable.Rows[0][FLD_DATE]).ToString("MMM-dd-yyyy HH:mm"));
                                         }
                                     }
                                 }
                             }
                             finally
                             {
-                                if (setsTable != null) { setsTable.Dispose(); }
+                                if (setTable != null) { setTable.Dispose(); }
                             }
                         }
                     }
@@ -408,14 +408,14 @@ namespace DrareVo
             {
                 return;
             }
-            string aWhere = string.Format("[{0}] = {1}", JotDbLogHaul.FLD_ID, key);
+            string sqlWhere = string.Format("[{0}] = {1}", JotDbLogHaul.FLD_ID, key);
             if (aValue.Length > 0)
             {
                 switch (aField)
                 {
                     case FLD_DATE:
                     case FLD_SET_DATE:
-                        SqlUpdate(TABLE, aField, Convert.ToDateTime(aValue), aWhere);
+                        SqlUpdate(TABLE, aField, Convert.ToDateTime(aValue), sqlWhere);
                         break;
                     case FLD_FIN:
                     case FLD_MAX_DEPTH:
@@ -440,7 +440,7 @@ namespace DrareVo
                     case FLD_WGT_PR:
                     case FLD_WGT_SJM:
                     case FLD_WGT_XL:
-                        SqlUpdate(TABLE, aField, int.Parse(aValue), aWhere);
+                        SqlUpdate(TABLE, aField, int.Parse(aValue), sqlWhere);
                         break;
                     case FLD_LATITUDE:
                     case FLD_LONGITUDE:
@@ -455,13 +455,13 @@ namespace DrareVo
                     case FLD_TRAP_TYPE_3:
                     case FLD_WGT_UNIT_CATCH:
                     case FLD_WGT_UNIT_OCTUPUS:
-                        SqlUpdate(TABLE, aField, aValue, aWhere);
+                        SqlUpdate(TABLE, aField, aValue, sqlWhere);
                         break;
                 }
             }
             else
             {
-                SqlUpdate(TABLE, aField, aWhere);
+                SqlUpdate(TABLE, aField, sqlWhere);
             }
         }
 

@@ -35,35 +35,35 @@ namespace DrareVo
         }
         public bool isError(String aField, int aRowIndex)
         {
-            bool aIsError = false;
+            bool error = false;
             if (aRowIndex > -1 & aRowIndex < Rows.Count)
             {
                 foreach (DataGridViewColumn col in Columns)
                 {
                     if (col.Name.Contains(aField))
                     {
-                        aIsError = Rows[aRowIndex].Cells[col.Name].ErrorText.Length > 0;
+                        error = Rows[aRowIndex].Cells[col.Name].ErrorText.Length > 0;
                         break;
                     }
                 }
             }
-            return aIsError;
+            return error;
         }
         public String GetValue(String aField, int aRowIndex)
         {
-            String aValue = "";
+            String value = "";
             if (aRowIndex > -1 & aRowIndex < Rows.Count)
             {
                 foreach (DataGridViewColumn col in Columns)
                 {
                     if (col.Name.Contains(aField) && Rows[aRowIndex].Cells[col.Name].Value != null)
                     {
-                        aValue = Rows[aRowIndex].Cells[col.Name].Value.ToString();
+                        value = Rows[aRowIndex].Cells[col.Name].Value.ToString();
                         break;
                     }
                 }
             }
-            return aValue;
+            return value;
         }
         public String GridPrefixRemove(String aField, String aGridPrefix)
         {

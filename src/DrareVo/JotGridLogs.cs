@@ -47,17 +47,17 @@ namespace DrareVo
 
         public string GetValue(string aField, int aRowIndex)
         {
-            string v = "";
+            string value = "";
 
             foreach (JotGridLog jotGrid in jotGrids)
             {
-                v = jotGrid.GetValue(aField, aRowIndex);
-                if (v.Length > 0)
+                value = jotGrid.GetValue(aField, aRowIndex);
+                if (value.Length > 0)
                 {
                     break;
                 }
             }
-            return v;
+            return value;
         }
 
         public JotGridLogs ResizeColumns()
@@ -105,11 +105,11 @@ namespace DrareVo
             return this;
         }
 
-        public JotGridLogs SetGridType(JotGridLog.GridType aDbTable)
+        public JotGridLogs SetGridType(JotGridLog.GridType aGridType)
         {
             foreach (JotGridLog jotGrid in jotGrids)
             {
-                jotGrid.SetGridType(aDbTable);
+                jotGrid.SetGridType(aGridType);
             }
             return this;
         }
