@@ -193,8 +193,7 @@ namespace DrareVo {
                                 break;
                             case "default_time_zone":
                                 List<string> timeZones = new List<string>();
-                                var readOnlyCollection = TimeZoneInfo.GetSystemTimeZones();
-                                foreach (var timeZone in readOnlyCollection)
+                                foreach (var timeZone in TimeZoneInfo.GetSystemTimeZones())
                                 {
                                     timeZones.Add(timeZone.Id);
                                 }
@@ -638,7 +637,7 @@ namespace DrareVo {
                             string setID = "";
                             try
                             {
-                                setID = ((JotGrid)((DataGridViewRow)draggedRow).Cells[1].DataGridView).GetValue("set_id", ((JotGrid)((DataGridViewRow)draggedRow).Cells[1].DataGridView).CurrentRow.Index);
+                                setID = ((JotGrid)draggedRow.Cells[1].DataGridView).GetValue("set_id", ((JotGrid)draggedRow.Cells[1].DataGridView).CurrentRow.Index);
                             }
                             catch
                             {

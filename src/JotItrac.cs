@@ -1290,7 +1290,7 @@ namespace DrareVo
                 {
                     case PacketState.CheckSumEnd:
                         checkSum <<= 8;
-                        checkSum += (uint) aData;
+                        checkSum += aData;
                         packetState = PacketState.EndStart;
                         break;
 
@@ -1434,9 +1434,7 @@ namespace DrareVo
                 {
                     sum += aData[i];
                 }
-                var returnValue = new[] {(byte) (sum >> 8), (byte) sum};
-
-                return returnValue;
+                return new[] {(byte) (sum >> 8), (byte) sum};
             }
 
             #endregion
@@ -2527,8 +2525,7 @@ namespace DrareVo
 
             public byte[] Compress()
             {
-                string data;
-                data = "";
+                string data = "";
 
                 int index;
                 for (index = 0; index < addressTo.Count; index++)
@@ -2560,8 +2557,7 @@ namespace DrareVo
                     data, dateTime, dateTime, dateTime, dateTime, dateTime, dateTime);
                 data = string.Format("{0}{1}", data, bodyText);
 
-                var buffer = ZlibStream.CompressString(data);
-                return buffer;
+                return ZlibStream.CompressString(data);
             }
             #endregion
             #endregion
@@ -2653,8 +2649,7 @@ namespace DrareVo
 
             public bool isReady()
             {
-                bool ready = (NumberOfParts == parts.Count);
-                return ready;
+                return (NumberOfParts == parts.Count);
             }
 
             #endregion

@@ -93,7 +93,6 @@ namespace DrareVo
                         iTrac.Dispose();
                     }
                     
-                    iTrac = null;
                     iTrac = new JotItrac();
 
                     iTrac.Error += new JotItrac.ErrorEventHandler(iTrac_Error);

@@ -42,9 +42,8 @@ namespace DrareVo
         public DataTable Get(string aFishingYear)
         {
             ConnectionClose();
-            DataTable dataTable = SqlSelect(TABLE, new string[] { }, aFishingYear.Length > 0 ? SqlWhere(FLD_FISHING_YEAR, "=", int.Parse(aFishingYear)) : "",
+            return SqlSelect(TABLE, new string[] { }, aFishingYear.Length > 0 ? SqlWhere(FLD_FISHING_YEAR, "=", int.Parse(aFishingYear)) : "",
                   string.Format("[{0}] desc", FLD_DATE));
-            return dataTable;
         }
 
         public List<string> GetFishingYears() // goes through Set table and records fishing years as list
