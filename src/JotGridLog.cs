@@ -87,7 +87,7 @@ namespace DrareVo {
 
             EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(JotGridLog_EditingControlShowing);
 
-            LatLongFormat = "Degrees Minutes";
+            LatLongFormat = JotLatLongFormat.DEFAULT_FORMAT;
 
             MouseMove += new MouseEventHandler(JotGridLog_MouseMove);
 

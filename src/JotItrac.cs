@@ -410,17 +410,17 @@ namespace DrareVo
                 case Packet.PacketType.Parameter:
                     switch (e.packetParameter.ParamNumber)
                     {
-                        case 1:
+                        case Packet.PACKET_TYPE_PARAMETER_REQUEST_MODEL:
                             if (parameterFirmwareReceivedHandler != null)
                                 parameterFirmwareReceivedHandler(e);
                             break;
 
-                        case 2:
+                        case Packet.PACKET_TYPE_PARAMETER_REQUEST_GPS_ACQUISITION_INTERVAL:
                             if (parameterGpsIntervalReceivedHandler != null)
                                 parameterGpsIntervalReceivedHandler(e);
                             break;
 
-                        case 3:
+                        case Packet.PACKET_TYPE_PARAMETER_REQUEST_GPS_THRESHOLD_ACCURACY:
                             if (parameterGpsAccuracyReceivedHandler != null)
                                 parameterGpsAccuracyReceivedHandler(e);
                             break;

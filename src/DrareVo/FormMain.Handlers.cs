@@ -172,11 +172,11 @@ namespace DrareVo
                 string subArea = jotDbMgntArea.GetSubArea(double.Parse(e.packetGps.Latitude()), double.Parse(e.packetGps.Longitude()));
                 tabPageSatellite_DisplayCallBack(SATELLITE_SAMPLE_SUB_AREA, subArea.Length > 0 ? subArea : MSG_UNAVAILABLE);
 
-                string data = string.Format("{0},{1},{2},{3},{4},{5}", "V", e.packetGps.Date(), e.packetGps.Latitude(), e.packetGps.Longitude(), e.packetGps.Speed(), e.packetGps.Heading());
+                string data = string.Format("{0},{1},{2},{3},{4},{5}", JotItrac.WAYPOINT_SAMPLE, e.packetGps.Date(), e.packetGps.Latitude(), e.packetGps.Longitude(), e.packetGps.Speed(), e.packetGps.Heading());
 
                 if (iTrac != null)
                 {
-                    iTrac.Send(new List<string> { "gpsitrac@trapvendor.example" }, new List<string> { }, "Set Haul", data);
+                    iTrac.Send(new List<string> { "gpsitrac@trapvendor.example" }, new List<string> { }, JotItrac.EMAIL_SET_HAUL, data);
                 }
 
                 menuStatus_SetTextCallback(MSG_SATELLITE_SAMPLE_SENT);
@@ -209,7 +209,7 @@ namespace DrareVo
                 if (stringGpsRetrieve == StringType.Set) { stringNumber = jotDbLogSet.Insert(e.packetGps); }
 
                 string data = string.Format("{0},{1},{2},{3},{4},{5}",
-                    stringGpsRetrieve == StringType.Haul ? "H" : "X",
+                    stringGpsRetrieve == StringType.Haul ? JotItrac.WAYPOINT_HAUL : JotItrac.WAYPOINT_SET,
                     e.packetGps.Date(),
                     e.packetGps.Latitude(),
                     e.packetGps.Longitude(),
@@ -220,7 +220,7 @@ namespace DrareVo
 
                 if (iTrac != null)
                 {
-                    iTrac.Send(new List<string> { "gpsitrac@trapvendor.example" }, new List<string> { }, "Set Haul", data);
+                    iTrac.Send(new List<string> { "gpsitrac@trapvendor.example" }, new List<string> { }, JotItrac.EMAIL_SET_HAUL, data);
                 }
 
                 menuComboBoxFishingAssignYear_UpdateCallBack(e.packetGps.Year().ToString());
@@ -264,7 +264,7 @@ namespace DrareVo
 
                 if (items[0].Contains("prawnNotice@trapvendor.example"))
                 {
-                    string message = items[2].Replace("SUBJECT: Notice -", "").Replace("SUBJECT: Test -", "");
+                    string message = items[2].Replace(JotItrac.EMAIL_SUBJECT_NOTICE, "").Replace(JotItrac.EMAIL_SUBJECT_TEST, "");
                     string body = "";
 
                     for (int i = 4; i < items.Length; i++)
@@ -284,7 +284,7 @@ namespace DrareVo
                     
                     if (iTrac != null)
                     {
-                        iTrac.Send(new List<string> { "gpsitrac@trapvendor.example" }, new List<string> { }, items[2].Replace("SUBJECT:", ""), "Ack");
+                        iTrac.Send(new List<string> { "gpsitrac@trapvendor.example" }, new List<string> { }, items[2].Replace(JotItrac.EMAIL_SUBJECT, ""), "Ack");
                     }
 
                     tabPageNotice_DisplayCallBack();
@@ -294,7 +294,7 @@ namespace DrareVo
 
                 if (items[0].Contains("gps@trapvendor.example"))
                 {
-                    string message = items[2].Replace("SUBJECT: Test -", "").Replace("SUBJECT:", "").Trim();
+                    string message = items[2].Replace(JotItrac.EMAIL_SUBJECT_TEST, "").Replace(JotItrac.EMAIL_SUBJECT, "").Trim();
                     string body = "";
 
                     for (int i = 4; i < items.Length; i++)

@@ -359,12 +359,12 @@ namespace DrareVo
                     FormMain_CursorWaitCallBack();
 
                     string gpsString = string.Format("{0},{1:MMM-dd-yyyy hh:mm:ss tt},{2},{3},{4},{5}",
-                        formAddString.StringType == StringType.Haul ? "h" : "x",
+                        formAddString.StringType == StringType.Haul ? JotItrac.WAYPOINT_HAUL_MANUAL : JotItrac.WAYPOINT_SET_MANUAL,
                         formAddString.UtcDate,
                         formAddString.Latitude,
                         formAddString.Longitude,
-                        -1d,
-                        -1d
+                        JotItrac.WAYPOINT_SPEED_INVALID,
+                        JotItrac.WAYPOINT_HEADING_INVALID
                         );
                     menuStatus_SetTextCallback(string.Format(MSG_SATELLITE_MANUAL_STRING_SEND,
                         formAddString.StringType == StringType.Haul ? "Haul" : "Set",
@@ -373,7 +373,7 @@ namespace DrareVo
                         ));
                     iTrac.Send(new List<string> { "gps@tracker.example" },
                         new List<string> { },
-                        "Set Haul",
+                        JotItrac.EMAIL_SET_HAUL,
                         gpsString
                         );
                     FormMain_CursorDefaultCallBack();
@@ -407,7 +407,7 @@ namespace DrareVo
                             try
                             {
                                 menuStatus_SetTextCallback(MSG_BACKUP_DB_COPYING);
-                                File.Copy(backFileName, Path.Combine(folderBrowserDialog.SelectedPath, "Prawn.1.accdb"), true);
+                                File.Copy(backFileName, Path.Combine(folderBrowserDialog.SelectedPath, JotDbLog.DB_LOG_FILE), true);
                                 menuStatus_SetTextCallback(MSG_BACKUP_DONE);
                             }
                             catch (Exception ex)
@@ -562,7 +562,7 @@ namespace DrareVo
             clock.Enabled = true;
             menuClock.Text = DateTime.Now.ToString("MMM-dd-yyyy hh:mm tt");
 
-            jotDbLog = new JotDbLog("Prawn.1.accdb");
+            jotDbLog = new JotDbLog(JotDbLog.DB_LOG_FILE);
             jotDbLog.Error += new JotDb.ErrorEventHandler(jotDb_Error);
             jotDbLogDefault = new JotDbLogDefault();
             jotDbLogDefault.Error += new JotDb.ErrorEventHandler(jotDb_Error);

@@ -19,7 +19,7 @@ namespace DrareVo
         {
             DbDirectory = string.Format(@"{0}\DrareVo\", Environment.GetFolderPath(
             Environment.SpecialFolder.ApplicationData));
-            DbFileName = "Prawn.1.accdb";
+            DbFileName = JotDbLog.DB_LOG_FILE;
         }
         public void DeleteNoticeId(int aNoticeId)
         {

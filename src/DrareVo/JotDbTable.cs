@@ -8,7 +8,7 @@ namespace DrareVo
             : base()
         {
             DbDirectory = string.Format("{0}\\DrareVo\\", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
-            DbFileName = "Prawn.1.accdb";
+            DbFileName = JotDbLog.DB_LOG_FILE;
         }
     }
 }
