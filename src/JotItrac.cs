@@ -286,8 +286,8 @@ namespace DrareVo
             byte[] buffer = sendMessage.Compress();
 
             /* Send packages to the Itrac */
-            byte NUMBER_OF_MESSAGES = (byte) Math.Ceiling(buffer.Length / (float) MSG_RANGE_MAX);
-            for (byte index = 0; index < NUMBER_OF_MESSAGES; index++)
+            byte numberOfMessages = (byte) Math.Ceiling(buffer.Length / (float) MSG_RANGE_MAX);
+            for (byte index = 0; index < numberOfMessages; index++)
             {
                 // The calculation below determines how to arive to 0 if we have number of remain
                 // is MSG_RANGE_MAX or less value.
@@ -304,7 +304,7 @@ namespace DrareVo
                 data[5] = BitConverter.GetBytes(emailNbr)[1];
                 data[6] = BitConverter.GetBytes(emailNbr)[0];
                 data[7] = (byte) (index + 1);
-                data[8] = NUMBER_OF_MESSAGES;
+                data[8] = numberOfMessages;
 
                 // Pack the data with truncated buffer
                 for (int ii = 0; ii < numberRemain; ii++)

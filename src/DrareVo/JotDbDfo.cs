@@ -165,7 +165,7 @@ namespace DrareVo
         }
         #endregion
 
-        #region Region
+        #region Methods
         public string Export(string aFishingYear, string aDirectory, string aDbFile)
         {
             DbDirectory = aDirectory;

@@ -19,7 +19,7 @@ namespace DrareVo
         }
         #endregion
 
-        #region Region
+        #region Methods
         // Return all the formats
         public string[] Get()
         {
